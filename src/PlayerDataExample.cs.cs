@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerDataExample : PlayerDataBase
+{
+    public int coin;
+}

@@ -1,0 +1,58 @@
+using DG.Tweening;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class QuickHand : MonoBehaviour
+{
+    public Image image;
+    public Image hand;
+    public TextMeshProUGUI text;
+    public Button button;
+
+    Tweener tween1;
+    Tweener tween2;
+    Tweener tween3;
+
+    private void Start()
+    {
+        StopAnimation();
+    }
+
+    public void StartAnimation()
+    {
+        // A yoyo with infinite loops keeps flashing the text until StopAnimation kills it.
+        tween1 = text.DOColor(Color.white, 0.1f).SetLoops(-1, LoopType.Yoyo);
+        hand.gameObject.SetActive(true);
+        // Zero-duration tweens set the start pose, -110 for the hand and scale 1.1, before the
+        // looping tweens.
+        hand.GetComponent<RectTransform>().DOAnchorPosX(-110f, 0f);
+        tween2 = hand.GetComponent<RectTransform>().DOAnchorPosX(-90f, 0.3f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
+
+        image.transform.DOScale(1.1f, 0);
+        tween3 = image.transform.DOScale(1.3f, 0.3f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
+    }
+
+    public void StopAnimation()
+    {
+        if (tween1 != null)
+        {
+            tween1.Kill();
+        }
+
+        if (tween2 != null)
+        {
+            tween2.Kill();
+        }
+
+        if (tween3 != null)
+        {
+            tween3.Kill();
+        }
+
+        hand.gameObject.SetActive(false);
+        text.color = Utilities.ToColor("#80B7F7FF");
+        // Resting scale 1.2 sits between the looping 1.1–1.3 range.
+        image.transform.DOScale(1.2f, 0);
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ReceiptInformation
+{
+    public string Store = string.Empty;
+    public string TransactionID = string.Empty;
+    public string Payload = string.Empty;
+}
+
+[System.Serializable]
+public class ReceiptPayLoad
+{
+    public string json = string.Empty;
+    public string signature = string.Empty;
+}
