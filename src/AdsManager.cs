@@ -41,15 +41,16 @@ public class AdsManager : MonoBehaviour
 	public void ShowVideo()
 	{
 		Debug.Log("[ADSManager] Show video."); 
+		adsMediator.ShowVideo();
 	}
 
 	public void ShowRewardedVideo()
 	{
 		Debug.Log("[ADSManager] Show rewarded video.");
 
-		// Pauses the game but does not ask the mediator to play anything, so only a mediator event
-		// will resume it.
+		// Pauses the game while the mediator plays the video; a mediator event resumes it.
 		GameControllerBase.Instance.Pause ();
+		adsMediator.ShowRewardedVideo ();
 	}
 
 	public bool GetRewardedVideoAvailable()
@@ -62,10 +63,12 @@ public class AdsManager : MonoBehaviour
         Debug.Log("[ADSManager] Show intestitials.");
 
 		GameControllerBase.Instance.Pause ();
+		adsMediator.ShowInterstitials ();
 	}
 
 	public void ShowBanner()
 	{
+		adsMediator.ShowBanner ();
 	}
 
 	public void HideBanner()

@@ -80,8 +80,8 @@ public class DoShowResult : MonoBehaviour
         GameController.Instance.ui.playUI.Hide();
         GameController.Instance.ui.coinUI.Show();
 
-        // Only Classic mode updates bestScore.
-        if (GameController.Instance.currentMode == GameMode.Classic)
+        // Only Normal mode updates bestScore.
+        if (GameController.Instance.currentMode == GameMode.Normal)
         {
             if (GameController.Instance.Score > (int)GameController.Instance.Data.bestScore)
             {

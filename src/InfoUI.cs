@@ -18,21 +18,26 @@ public class InfoUI : UIComponent
 
     private void Start()
     {
-
+        privacyButton.OnButtonClicked = () => Application.OpenURL(privacyLink);
+        termsButton.OnButtonClicked = () => Application.OpenURL(termsLink);
+        adButton.OnButtonClicked = () => Application.OpenURL(adLink);
+        signinButton.OnButtonClicked = GameController.Instance.socialManager.SignIn;
+        signoutButton.OnButtonClicked = GameController.Instance.socialManager.SignOut;
     }
     public override void Reset()
     {
-        // Only the close button is wired here; the link fields and other buttons get no handlers
-        // in this class.
+        // The close button is wired here; the links and sign-in buttons are wired in Start.
         closeButton.OnButtonClicked = Hide;
     }
 
     public override void Show()
     {
+        // Both show and hide are instant, as in PauseUI.
+        Fade(1, 0, 0);
     }
 
     public override void Hide()
     {
-        
+        Fade(0, 0, 0);
     }
 }

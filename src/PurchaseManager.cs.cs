@@ -43,6 +43,8 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
         Debug.Log("[PurchaseManager] Can Make Payments : " + builder.Configure<IAppleConfiguration>().canMakePayments);
 
         IDs ids = new IDs();
+        foreach (var data in productDatas)
+            builder.AddProduct(data.ProductID, data.productType);
 
         validationManager.verifyUrlIos = verifyUrliOS;
         validationManager.verifyUrlAndroid = verifyUrlAndroid;
@@ -50,6 +52,8 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
         ValidationManager.OnVerifyStart += OnVerifyStart;
         ValidationManager.OnVerifyComplete += OnVerifyComplete;
         ValidationManager.OnVerifyError += OnVerifyError;
+
+        UnityPurchasing.Initialize(this, builder);
     }
 
     private bool IsInitialized()

@@ -17,9 +17,8 @@ public class QuickItemUI : UIComponent
         closeButton.onClick.AddListener(() =>
         {
             GameController.Instance.timeScale = 1;
-            // Time scale is restored at once, but the panel fades only after 0.05s; this path
-            // skips Hide, so AutoPause stays off and hiddenTime is not updated.
-            DelayedCaller.DelayedCall(0.05f, () => { Alpha = 0; }, false, true);
+            // Time scale is restored at once; the panel hides through Hide after 0.05s.
+            DelayedCaller.DelayedCall(0.05f, Hide, false, true);
         });
     }
 

@@ -50,7 +50,7 @@ public class ResultUI : UIComponent
             GameController.Instance.ui.Block();
             DelayedCaller.DelayedCall(0.2f, delegate {
                 Messenger.Broadcast("DoReset");
-                if (GameController.Instance.currentMode == Mode.Normal)
+                if (GameController.Instance.currentMode == GameMode.Normal)
                 {
                     Messenger.Broadcast("DoStartNormalMode");
                 }

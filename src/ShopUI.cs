@@ -27,6 +27,10 @@ public class ShopUI : UIComponent
             Messenger.Broadcast(ON_SHOP_BUY_CLICKED);
         };
 
+        adsButton.OnButtonClicked = delegate {
+            Messenger.Broadcast(ON_SHOP_ADS_CLICKED);
+        };
+
         // Repeating check every 0.3s; skipped while hidden so the ad availability query runs only
         // when the shop is visible.
         DelayedCaller.DelayedCall(0.3f, delegate {
