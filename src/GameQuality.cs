@@ -1,0 +1,7 @@
+public enum GameQuality
+{
+    Low,
+    Medium,
+    High,
+    Best
+}

@@ -1,0 +1,9 @@
+public enum GameState
+{
+    Home,
+    Ready,
+    Playing,
+    Continue,
+    Died,
+    Result
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using TMPro;
+
+public class HomeUI : UIComponent
+{
+    public UIButton playButton;
+    public UIButton shopButton;
+    public ChallengeButton challengeButton;
+    public UIButton infoButton;
+    public TextMeshProUGUI bestScore;
+
+    void Awake()
+    {
+        playButton.OnButtonClicked = () => {
+            Messenger.Broadcast("OnHomePlayClicked");
+        };
+
+        // OnShopClicked unblocks once the shop has slid in.
+        shopButton.OnButtonClicked = () => {
+            GameController.Instance.ui.Block();
+            Messenger.Broadcast("OnShopClicked");
+        };
+
+        // The challenge list opens only once a run has reached level 5; before that the tap beeps.
+        challengeButton.OnButtonClicked = () => {
+            if ((bool)GameController.Instance.Data.challengeUnlocked)
+                GameController.Instance.ui.challengeUI.Show();
+            else
+                GameController.Instance.soundManager.PlaySound("Beep");
+        };
+
+        infoButton.OnButtonClicked = () => {
+            GameController.Instance.ui.infoUI.Show();
+        };
+    }
+
+    public override void Reset()
+    {
+        bestScore.text = GameController.Instance.Data.bestScore.ToString();
+    }
+
+    public override void Show()
+    {
+        Reset();
+        base.Show();
+    }
+}

@@ -1,0 +1,5 @@
+public enum QuickItemType
+{
+    Free,
+    Ads
+}

@@ -1,0 +1,6 @@
+public enum SkinTier
+{
+    Tier1,
+    Tier2,
+    Tier3
+}

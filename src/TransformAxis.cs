@@ -1,0 +1,6 @@
+public enum TransformAxis
+{
+    X,
+    Y,
+    Z
+}

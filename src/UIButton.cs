@@ -1,0 +1,38 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+/// <summary>
+/// A Button whose tap calls OnButtonClicked; taps are ignored while Enabled is false.
+/// </summary>
+public class UIButton : MonoBehaviour
+{
+    public Button button;
+    public Action OnButtonClicked;
+
+    bool en = true;
+
+    void Awake()
+    {
+        button.onClick.AddListener(delegate {
+            if (!Enabled)
+                return;
+            transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+            transform.DOScale(1, 0.2f).SetEase(Ease.OutSine);
+            GameController.Instance.soundManager.PlaySound("Click");
+            if (OnButtonClicked != null)
+                OnButtonClicked();
+        });
+    }
+
+    public bool Enabled
+    {
+        get { return en; }
+        set
+        {
+            en = value;
+            button.interactable = value;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for small plugins: BetterStreamingAssets, PermissionGranter, TORVONO (the studio's library; OnQuickItemClicked reaches Flurry through it), and the unused namespaces TapticPlugin and SimpleJSON.
+using UnityEngine;
+
+public static class BetterStreamingAssets
+{
+	public static void Initialize() { }
+}
+
+public enum PermissionCategory { Storage }
+
+namespace PermissionGranter
+{
+	public static class Agent
+	{
+		public static void Request(PermissionCategory category) { Debug.Log("[PermissionGranter] Request " + category); }
+	}
+}
+
+namespace TapticPlugin { internal static class _ { } }
+namespace SimpleJSON { internal static class _ { } }
+namespace TORVONO
+{
+	/// <summary>OnQuickItemClicked names FlurryAnalytics with only `using TORVONO;`.</summary>
+	public class FlurryAnalytics : KHD.FlurryAnalytics { }
+}
