@@ -114,7 +114,8 @@ public class BlockHolder : MonoBehaviour
 			if (roll < 0.5f)
 			{
 				Block block = Spawn(blockPrefab, row, x).GetComponent<Block>();
-				block.Life = Random.Range(lifeLevel, lifeLevel * 3 + 2);
+				// Higher rows are harder: the first row has the level itself, each row above one more at most.
+				block.Life = Random.Range(lifeLevel, lifeLevel + index + 1);
 				// About one block in ten is an octa block.
 				if (Random.Range(0, 10) == 0)
 				{

@@ -20,51 +20,51 @@ public static partial class GameScene
 		Transform root = board.transform;
 
 		// The bar: a trigger the snake bounces off, with the launch guide above it.
-		SpriteRenderer barSprite = Sprite2D("bar", root, new Vector2(2f, 0.35f), Color.white);
+		SpriteRenderer barSprite = BoardSprite("bar", root, new Vector2(2f, 0.35f), Color.white);
 		barSprite.transform.position = new Vector3(0, -7f, 0);
-		Box(barSprite.gameObject, new Vector2(2f, 0.35f), true);
+		BoardBox(barSprite.gameObject, new Vector2(2f, 0.35f), true);
 		Bar bar = barSprite.gameObject.AddComponent<Bar>();
-		bar.guide = Sprite2D("guide", barSprite.transform, new Vector2(0.1f, 3f), Color.white).gameObject;
+		bar.guide = BoardSprite("guide", barSprite.transform, new Vector2(0.1f, 3f), Color.white).gameObject;
 		bar.guide.transform.localPosition = new Vector3(0, 2f, 0);
 		gc.bar = bar;
 
 		// Walls just outside the visible width of 10.8, a ceiling at the top of the screen and a
 		// deadzone below the bar.
-		Box(Node("leftWall", root), new Vector2(1f, 30f), false).transform.position = new Vector3(-5.9f, 0, 0);
-		Box(Node("rightWall", root), new Vector2(1f, 30f), false).transform.position = new Vector3(5.9f, 0, 0);
-		Box(Node("ceiling", root), new Vector2(12.8f, 1f), false).transform.position = new Vector3(0, 10.1f, 0);
-		GameObject deadzone = Box(Node("deadzone", root), new Vector2(20f, 1f), true).gameObject;
+		BoardBox(Node("leftWall", root), new Vector2(1f, 30f), false).transform.position = new Vector3(-5.9f, 0, 0);
+		BoardBox(Node("rightWall", root), new Vector2(1f, 30f), false).transform.position = new Vector3(5.9f, 0, 0);
+		BoardBox(Node("ceiling", root), new Vector2(12.8f, 1f), false).transform.position = new Vector3(0, 10.1f, 0);
+		GameObject deadzone = BoardBox(Node("deadzone", root), new Vector2(20f, 1f), true).gameObject;
 		deadzone.transform.position = new Vector3(0, -9.5f, 0);
 		deadzone.tag = "Deadzone";
 
 		// Prefabs.
-		GameObject snake = Sprite2D("snake", prefabs, new Vector2(0.5f, 0.5f), Color.white).gameObject;
+		GameObject snake = BoardSprite("snake", prefabs, new Vector2(0.5f, 0.5f), Color.white).gameObject;
 		snake.tag = "Snake";
 		snake.AddComponent<Rigidbody2D>();
 		snake.AddComponent<CircleCollider2D>().radius = 0.25f;
 		snake.AddComponent<Snake>();
 		gc.snakePrefab = snake;
 
-		GameObject item = Moving("item", prefabs, new Vector2(0.8f, 0.8f), Color.cyan);
+		GameObject item = BoardMover("item", prefabs, new Vector2(0.8f, 0.8f), Color.cyan);
 		item.tag = "Item";
 		item.AddComponent<Item>();
 		gc.itemPrefab = item;
 
-		GameObject bullet = Moving("bullet", prefabs, new Vector2(0.15f, 0.4f), Color.yellow);
+		GameObject bullet = BoardMover("bullet", prefabs, new Vector2(0.15f, 0.4f), Color.yellow);
 		bullet.AddComponent<Bullet>();
 		gc.bulletPrefab = bullet;
 
-		GameObject block = Box(Sprite2D("block", prefabs, new Vector2(1.5f, 1.5f), Color.white).gameObject, new Vector2(1.5f, 1.5f), false).gameObject;
+		GameObject block = BoardBox(BoardSprite("block", prefabs, new Vector2(1.5f, 1.5f), Color.white).gameObject, new Vector2(1.5f, 1.5f), false).gameObject;
 		Block blockComponent = block.AddComponent<Block>();
 		blockComponent.lifeText = Text("lifeText", block.transform, "1");
 
-		GameObject stoneBlock = Box(Sprite2D("stoneBlock", prefabs, new Vector2(1.5f, 1.5f), Color.gray).gameObject, new Vector2(1.5f, 1.5f), false).gameObject;
+		GameObject stoneBlock = BoardBox(BoardSprite("stoneBlock", prefabs, new Vector2(1.5f, 1.5f), Color.gray).gameObject, new Vector2(1.5f, 1.5f), false).gameObject;
 		stoneBlock.AddComponent<StoneBlock>();
 
-		GameObject coin = Box(Sprite2D("coin", prefabs, new Vector2(0.6f, 0.6f), Color.yellow).gameObject, new Vector2(0.6f, 0.6f), true).gameObject;
+		GameObject coin = BoardBox(BoardSprite("coin", prefabs, new Vector2(0.6f, 0.6f), Color.yellow).gameObject, new Vector2(0.6f, 0.6f), true).gameObject;
 		coin.AddComponent<Coin>();
 
-		GameObject upgrade = Box(Sprite2D("upgrade", prefabs, new Vector2(0.8f, 0.8f), Color.green).gameObject, new Vector2(0.8f, 0.8f), true).gameObject;
+		GameObject upgrade = BoardBox(BoardSprite("upgrade", prefabs, new Vector2(0.8f, 0.8f), Color.green).gameObject, new Vector2(0.8f, 0.8f), true).gameObject;
 		Upgrade upgradeComponent = upgrade.AddComponent<Upgrade>();
 		upgradeComponent.levelText = Text("levelText", upgrade.transform, "+1");
 
@@ -84,7 +84,7 @@ public static partial class GameScene
 		board.SetActive(true);
 	}
 
-	static SpriteRenderer Sprite2D(string name, Transform parent, Vector2 size, Color color)
+	static SpriteRenderer BoardSprite(string name, Transform parent, Vector2 size, Color color)
 	{
 		SpriteRenderer spriteRenderer = Node<SpriteRenderer>(name, parent);
 		spriteRenderer.sprite = BlankSprite;
@@ -93,7 +93,7 @@ public static partial class GameScene
 		return spriteRenderer;
 	}
 
-	static BoxCollider2D Box(GameObject go, Vector2 size, bool isTrigger)
+	static BoxCollider2D BoardBox(GameObject go, Vector2 size, bool isTrigger)
 	{
 		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
 		box.size = size;
@@ -104,11 +104,11 @@ public static partial class GameScene
 	/// <summary>
 	/// A sprite moved by its velocity only: a kinematic body with a trigger.
 	/// </summary>
-	static GameObject Moving(string name, Transform parent, Vector2 size, Color color)
+	static GameObject BoardMover(string name, Transform parent, Vector2 size, Color color)
 	{
-		GameObject go = Sprite2D(name, parent, size, color).gameObject;
+		GameObject go = BoardSprite(name, parent, size, color).gameObject;
 		go.AddComponent<Rigidbody2D>().isKinematic = true;
-		Box(go, size, true);
+		BoardBox(go, size, true);
 		return go;
 	}
 }

@@ -14,10 +14,7 @@ public class Snake : MonoBehaviour
 	}
 
 	// World units per second at Speed 1.
-	public const float BASE_SPEED = 12f;
-	// The inner faces of the side walls and of the ceiling.
-	public const float WALL_X = 5.4f;
-	public const float CEILING_Y = 9.6f;
+	const float BASE_SPEED = 12f;
 
 	public const string ON_BLOCK_HIT_BY_SNAKE = "OnBlockHitBySnake";
 	public const string ON_STONE_BLOCK_HIT_BY_SNAKE = "OnStoneBlockHitBySnake";
@@ -60,13 +57,6 @@ public class Snake : MonoBehaviour
 			return;
 		if (Mathf.Abs(direction.y) < 0.2f)
 			direction.y = direction.y < 0 ? -0.2f : 0.2f;
-		// The bar or a fever pass can send the snake back into a wall or the ceiling it has just
-		// touched; it is turned back into the field there.
-		Vector3 position = transform.position;
-		if (Mathf.Abs(position.x) > WALL_X - 0.25f && direction.x * position.x > 0)
-			direction.x = -direction.x;
-		if (position.y > CEILING_Y - 0.25f && direction.y > 0)
-			direction.y = -direction.y;
 		Velocity = direction;
 
 		// Recorded before this step's contacts, so a hit sees the velocity it came in with.

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using UnityEngine;
 
@@ -44,6 +45,8 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 	/// <summary>Prefs kept in ObscuredPrefs.json under Application.persistentDataPath, read on each access.</summary>
 	public static class ObscuredPrefs
 	{
+		static readonly JsonSerializerOptions options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "ObscuredPrefs.json"); } }
 
 		static Dictionary<string, string> Load()
@@ -56,7 +59,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		static void Save(Dictionary<string, string> prefs)
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(prefs));
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(prefs, options));
 		}
 
 		public static bool HasKey(string key) { return Load().ContainsKey(key); }

@@ -39,7 +39,18 @@ namespace DG.Tweening
 
 		public Tweener SetEase(Ease ease) { this.ease = ease; return this; }
 		public Tweener SetLoops(int loops, LoopType loopType = LoopType.Restart) { this.loops = loops; this.loopType = loopType; return this; }
-		public Tweener SetDelay(float delay) { this.delay = delay; return this; }
+		public Tweener SetDelay(float delay)
+		{
+			this.delay = delay;
+			// A zero-duration tween applied at creation is undone and waits for its delay instead.
+			if (delay > 0 && killed && duration <= 0 && start != null)
+			{
+				set(start);
+				start = null; killed = false;
+				DOTween.Schedule(this);
+			}
+			return this;
+		}
 		public Tweener SetId(object id) { this.id = id; return this; }
 		public Tweener OnComplete(TweenCallback action) { onComplete = action; return this; }
 
@@ -140,11 +151,13 @@ namespace DG.Tweening
 		internal static Tweener Add(object target, Func<float[]> get, Action<float[]> set, float[] end, float duration)
 		{
 			Tweener t = new Tweener(target, get, set, end, duration);
-			if (duration <= 0)
-			{
-				t.Step(0);
-				return t;
-			}
+			if (duration <= 0) t.Step(0);
+			else Schedule(t);
+			return t;
+		}
+
+		internal static void Schedule(Tweener t)
+		{
 			if (runner == null)
 			{
 				runner = new GameObject("[DOTween]");
@@ -152,7 +165,6 @@ namespace DG.Tweening
 				UnityEngine.Object.DontDestroyOnLoad(runner);
 			}
 			tweens.Add(t);
-			return t;
 		}
 
 		internal static void Update(float dt)

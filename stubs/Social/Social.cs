@@ -80,7 +80,7 @@ namespace UnityEngine
 
 		protected AndroidJavaObject() { }
 
-		public AndroidJavaObject(string className, params object[] args) { name = className; Log("new " + className + "(" + Args(args) + ")"); }
+		public AndroidJavaObject(string className, params object[] args) { name = className + "(" + Args(args) + ")"; Log("new " + name); }
 
 		protected static void Log(string call)
 		{
@@ -96,6 +96,7 @@ namespace UnityEngine
 		T Return<T>(string call)
 		{
 			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject { name = call };
+			if (typeof(T) == typeof(string)) return (T)(object)call;
 			return default(T);
 		}
 

@@ -130,6 +130,7 @@ namespace UnityEngine
 					{
 						Body m = Dynamic(a.rb) ? a : b, s = m == a ? b : a;
 						Resolve(m, s, dt, bodies, events);
+						next.Remove(key); // pushed apart: a body coming straight back in collides again
 					}
 				}
 			}
