@@ -1,4 +1,4 @@
-// Stand-in for small plugins: BetterStreamingAssets, PermissionGranter, TORVONO (the studio's library; OnQuickItemClicked reaches Flurry through it), and the unused namespaces TapticPlugin and SimpleJSON.
+// Stand-in for small plugins: BetterStreamingAssets, PermissionGranter, the namespace TORVONO (OnQuickItemClicked reaches Flurry through it), and the unused namespaces TapticPlugin and SimpleJSON.
 using UnityEngine;
 
 public static class BetterStreamingAssets
