@@ -16,5 +16,9 @@ public class LaunchTests : GameTest
 		Assert.NotEmpty(Game.blockHolder.blocks);
 		Assert.Equal(GameLanguage.English, Game.Language);
 		Assert.True(Logged("[GameAnalytics] Initialize"));
+		Assert.False(AudioListener.pause);
+
+		Tap("homeUI/infoButton");
+		Assert.True(Game.soundManager.GetComponent<AudioSource>().isPlaying);
 	}
 }

@@ -289,6 +289,9 @@ public class ServiceTests : GameTest
 		EngineHost.Press(50, 960); EngineHost.Move(50, 1850); EngineHost.Release(1050, 1850);
 		Wait(0.1f);
 		Assert.Contains("Width : 1080", EngineHost.GuiLabels);
+		Gui("Best");
+		Assert.Equal(GameQuality.Low, Game.qualityManager.CurrentQuality);
+		Assert.Contains("Low", EngineHost.GuiLabels);
 
 		Game.Coin = 42;
 		Gui("Show GameData");

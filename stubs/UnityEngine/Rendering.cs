@@ -110,14 +110,13 @@ namespace UnityEngine
 		[field: SerializeField] public float pitch { get; set; } = 1f;
 		[field: SerializeField] public bool loop { get; set; }
 		bool playing;
-		double startTime;
+		double startTime, oneShotEnd;
 
-		public bool isPlaying => playing && clip != null && (loop || Time.unscaledTimeValue < startTime + clip.length);
+		public bool isPlaying => (playing && clip != null && (loop || Time.unscaledTimeValue < startTime + clip.length)) || Time.unscaledTimeValue < oneShotEnd;
 
 		public void Play() { playing = true; startTime = Time.unscaledTimeValue; }
-		public void Stop() { playing = false; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+		public void Stop() { playing = false; oneShotEnd = 0; }
+		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { oneShotEnd = Time.unscaledTimeValue + clip.length; }
 	}
 
 	public class TextAsset : Object
