@@ -21,13 +21,13 @@ public class CoinUI : UIComponent
 
     public override void Show()
     {
-        SetCoin(GameController.Instance.Coin);
-        Fade(1, 0.25f);
+        Reset();
+        base.Show();
     }
 
     public void ShowImmediately()
     {
-        SetCoin(GameController.Instance.Coin);
+        Reset();
         Fade(1, 0);
     }
 

@@ -53,7 +53,6 @@ public class DailyRewardUI : UIComponent
         Vector3 to = GameController.Instance.ui.coinUI.transform.position;
         coin.gameObject.SetActive(true);
         coin.position = from;
-        coin.localScale = new Vector3(1f, 1f, 1f);
         DOTween.To(() => 0f, t => coin.position = from + (to - from) * t, 1f, 0.6f).SetEase(Ease.InSine).OnComplete(() => {
             coin.gameObject.SetActive(false);
         });

@@ -43,7 +43,6 @@ public class GameController : GameControllerBase
 	public int lastLevel = 1;
 
 	int score;
-	int breakedBlock;
 	int earnedCoin;
 	float startTime;
 	SkinData currentSkinData;
@@ -88,11 +87,7 @@ public class GameController : GameControllerBase
 		}
 	}
 
-	public int BreakedBlock
-	{
-		get { return breakedBlock; }
-		set { breakedBlock = value; }
-	}
+	public int BreakedBlock { get; set; }
 
 	public int SnakeLevel
 	{
@@ -151,19 +146,14 @@ public class GameController : GameControllerBase
 	/// </summary>
 	public void Reset()
 	{
-		foreach (Snake snake in snakes)
-		{
-			if (snake != null)
-				Destroy(snake.gameObject);
-		}
-		snakes.Clear();
+		DestroySnakes();
 		foreach (Item item in FindObjectsOfType<Item>())
 			Destroy(item.gameObject);
 		foreach (Bullet bullet in FindObjectsOfType<Bullet>())
 			Destroy(bullet.gameObject);
 
 		Score = 0;
-		breakedBlock = 0;
+		BreakedBlock = 0;
 		earnedCoin = 0;
 		continued = false;
 		lastLevel = 1;
@@ -178,18 +168,23 @@ public class GameController : GameControllerBase
 	/// </summary>
 	public void ResetSnake()
 	{
-		foreach (Snake old in snakes)
-		{
-			if (old != null)
-				Destroy(old.gameObject);
-		}
-		snakes.Clear();
+		DestroySnakes();
 
 		Snake snake = Instantiate(snakePrefab).GetComponent<Snake>();
 		snake.Color = CurrentSkinData.skinColor;
 		snake.Level = 1;
 		snake.Status = Snake.SnakeStatus.Hold;
 		snakes.Add(snake);
+	}
+
+	void DestroySnakes()
+	{
+		foreach (Snake snake in snakes)
+		{
+			if (snake != null)
+				Destroy(snake.gameObject);
+		}
+		snakes.Clear();
 	}
 
 	/// <summary>
@@ -241,28 +236,16 @@ public class GameController : GameControllerBase
 		List<SkinData> result = new List<SkinData>();
 		foreach (SkinData skinData in skinDatas)
 		{
-			bool unlocked = false;
-			foreach (UnlockedSkins tier in Data.unlockedSkins)
-			{
-				if (tier.ids.Contains(skinData.id))
-					unlocked = true;
-			}
-			if (!unlocked)
+			if (!Data.unlockedSkins.Exists(tier => tier.ids.Contains(skinData.id)))
 				result.Add(skinData);
 		}
 		return result.ToArray();
 	}
 
+	// Empty slots match no skin.
 	SkinData GetSkinData(string id)
 	{
-		if (string.IsNullOrEmpty(id))
-			return null;
-		foreach (SkinData skinData in skinDatas)
-		{
-			if (skinData.id == id)
-				return skinData;
-		}
-		return null;
+		return Array.Find(skinDatas, skinData => skinData.id == id);
 	}
 
 	protected override void DrawGamedataDebug()

@@ -7,16 +7,14 @@ using UnityEngine;
 /// </summary>
 public static partial class GameScene
 {
-	static GameObject board;
-
 	/// <summary>
-	/// Builds the root "Board", left inactive until ActivateBoard, and the board prefabs under
+	/// Builds the root "Board", returned inactive for the caller to activate, and the board prefabs under
 	/// `prefabs`; sets gc.bar, gc.blockHolder, gc.snakePrefab, gc.itemPrefab, gc.bulletPrefab and
 	/// gc.hitMaterial.
 	/// </summary>
-	public static void BuildBoard(GameController gc, Transform prefabs)
+	static GameObject BuildBoard(GameController gc, Transform prefabs)
 	{
-		board = Root("Board");
+		GameObject board = Root("Board");
 		Transform root = board.transform;
 
 		// The bar: a trigger the snake bounces off, with the launch guide above it.
@@ -77,11 +75,7 @@ public static partial class GameScene
 		gc.blockHolder = blockHolder;
 
 		gc.hitMaterial = new Material();
-	}
-
-	public static void ActivateBoard()
-	{
-		board.SetActive(true);
+		return board;
 	}
 
 	static SpriteRenderer BoardSprite(string name, Transform parent, Vector2 size, Color color)

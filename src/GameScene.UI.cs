@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public static partial class GameScene
 {
-	public static UI BuildUI(Transform parent, Transform prefabs, GameController gc)
+	static UI BuildUI(Transform parent, Transform prefabs, GameController gc)
 	{
 		GameObject root = Node("UI", parent);
 		UI ui = root.AddComponent<UI>();

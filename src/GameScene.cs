@@ -10,7 +10,6 @@ using UnityEngine.UI;
 /// </summary>
 public static partial class GameScene
 {
-	public const string LOADER_SCENE = "Loader";
 	public const string MAIN_SCENE = "Main";
 
 	static Sprite blankSprite;
@@ -123,7 +122,7 @@ public static partial class GameScene
 		foreach (Type command in commands)
 			Node(command.Name, commandHolder).AddComponent(command);
 
-		BuildBoard(gc, prefabs.transform);
+		GameObject board = BuildBoard(gc, prefabs.transform);
 		GameObject canvas = Root("Canvas");
 		gc.ui = BuildUI(canvas.transform, prefabs.transform, gc);
 
@@ -137,7 +136,7 @@ public static partial class GameScene
 		root.SetActive(true);
 		cameraRoot.SetActive(true);
 		canvas.SetActive(true);
-		ActivateBoard();
+		board.SetActive(true);
 	}
 
 	static GameFontData fontData;
@@ -170,7 +169,7 @@ public static partial class GameScene
 	/// <summary>
 	/// A child object; created under its parent before any component is added, so nothing wakes early.
 	/// </summary>
-	public static GameObject Node(string name, Transform parent)
+	static GameObject Node(string name, Transform parent)
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null)
@@ -178,7 +177,7 @@ public static partial class GameScene
 		return go;
 	}
 
-	public static T Node<T>(string name, Transform parent) where T : Component
+	static T Node<T>(string name, Transform parent) where T : Component
 	{
 		return Node(name, parent).AddComponent<T>();
 	}
@@ -186,14 +185,14 @@ public static partial class GameScene
 	/// <summary>
 	/// An inactive root, to be activated once its hierarchy is complete.
 	/// </summary>
-	public static GameObject Root(string name)
+	static GameObject Root(string name)
 	{
 		GameObject go = new GameObject(name);
 		go.SetActive(false);
 		return go;
 	}
 
-	public static Sprite BlankSprite
+	static Sprite BlankSprite
 	{
 		get
 		{
@@ -206,7 +205,7 @@ public static partial class GameScene
 		}
 	}
 
-	public static TextMeshProUGUI Text(string name, Transform parent, string text = "")
+	static TextMeshProUGUI Text(string name, Transform parent, string text = "")
 	{
 		TextMeshProUGUI t = Node<TextMeshProUGUI>(name, parent);
 		t.text = text;
@@ -214,7 +213,7 @@ public static partial class GameScene
 		return t;
 	}
 
-	public static Image Image(string name, Transform parent)
+	static Image Image(string name, Transform parent)
 	{
 		Image image = Node<Image>(name, parent);
 		image.sprite = BlankSprite;
@@ -224,7 +223,7 @@ public static partial class GameScene
 	/// <summary>
 	/// A tappable object: an Image and a Button on one object.
 	/// </summary>
-	public static Button Button(string name, Transform parent)
+	static Button Button(string name, Transform parent)
 	{
 		Button button = Image(name, parent).gameObject.AddComponent<Button>();
 		return button;
@@ -233,7 +232,7 @@ public static partial class GameScene
 	/// <summary>
 	/// A UIButton (or subclass) on the same object as its Button.
 	/// </summary>
-	public static T UIButton<T>(string name, Transform parent) where T : UIButton
+	static T UIButton<T>(string name, Transform parent) where T : UIButton
 	{
 		Button button = Button(name, parent);
 		T uiButton = button.gameObject.AddComponent<T>();
@@ -244,7 +243,7 @@ public static partial class GameScene
 	/// <summary>
 	/// A screen panel: a UIComponent with its CanvasGroup.
 	/// </summary>
-	public static T Panel<T>(string name, Transform parent) where T : UIComponent
+	static T Panel<T>(string name, Transform parent) where T : UIComponent
 	{
 		GameObject go = Node(name, parent);
 		CanvasGroup canvasGroup = go.AddComponent<CanvasGroup>();
@@ -253,7 +252,7 @@ public static partial class GameScene
 		return panel;
 	}
 
-	public static GameTextSet TextSet(string name)
+	static GameTextSet TextSet(string name)
 	{
 		return Resources.Load<GameTextSet>("Texts/" + name);
 	}
@@ -261,7 +260,7 @@ public static partial class GameScene
 	/// <summary>
 	/// A text that follows the language through GameTextComponent.
 	/// </summary>
-	public static TextMeshProUGUI GameText(string name, Transform parent, string textSet)
+	static TextMeshProUGUI GameText(string name, Transform parent, string textSet)
 	{
 		TextMeshProUGUI t = Text(name, parent);
 		GameTextComponent component = t.gameObject.AddComponent<GameTextComponent>();

@@ -11,8 +11,6 @@ public class UIButton : MonoBehaviour
     public Button button;
     public Action OnButtonClicked;
 
-    bool en = true;
-
     void Awake()
     {
         button.onClick.AddListener(delegate {
@@ -28,11 +26,7 @@ public class UIButton : MonoBehaviour
 
     public bool Enabled
     {
-        get { return en; }
-        set
-        {
-            en = value;
-            button.interactable = value;
-        }
+        get { return button.interactable; }
+        set { button.interactable = value; }
     }
 }

@@ -23,8 +23,7 @@ public class UISwipeController : MonoBehaviour
 
     void MoveTo(int newPage)
     {
-        // Clamped to the first and last page.
-        page = newPage < 0 ? 0 : (newPage > pageCount - 1 ? pageCount - 1 : newPage);
+        page = Mathf.Clamp(newPage, 0, pageCount - 1);
         if (move != null)
             move.Kill();
         move = content.DOLocalMoveX(-page * pageWidth, 0.3f).SetEase(Ease.OutSine);

@@ -54,6 +54,20 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
+	/// A finger swipe across mid-screen, then the frame in which the shop notices the page change.
+	/// </summary>
+	protected void Swipe(float fromX, float toX)
+	{
+		EngineHost.Press(fromX, 1000);
+		EngineHost.Frame();
+		EngineHost.Move(toX, 1000);
+		EngineHost.Frame();
+		EngineHost.Release(toX, 1000);
+		EngineHost.Frame();
+		EngineHost.Frame();
+	}
+
+	/// <summary>
 	/// Play from the home screen, through the countdown, to the launched snake.
 	/// </summary>
 	protected void StartNormalGame()

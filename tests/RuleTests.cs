@@ -245,17 +245,6 @@ public class RuleTests : GameTest
 		Assert.StartsWith(": " + Game.quitText.English + " [", MobileNative.OpenAlert);
 	}
 
-	void Swipe()
-	{
-		EngineHost.Press(900, 1000);
-		EngineHost.Frame();
-		EngineHost.Move(300, 1000);
-		EngineHost.Frame();
-		EngineHost.Release(300, 1000);
-		EngineHost.Frame();
-		Wait(0.5f);
-	}
-
 	[Fact]
 	public void TheShopPricesEachTierPageDisablesBuyingOnAFullPageAndLaysSixteenSlotsFourARow()
 	{
@@ -272,11 +261,13 @@ public class RuleTests : GameTest
 		Assert.Equal(100, shop.CurrentTierPrice);
 		Assert.Equal("100", shop.buyButton.text.text);
 		Assert.False(shop.buyButton.Enabled);
-		Swipe();
+		Swipe(900, 300);
+		Wait(0.5f);
 		Assert.Equal(SkinTier.Tier2, shop.CurrentTier);
 		Assert.Equal("300", shop.buyButton.text.text);
 		Assert.False(shop.buyButton.Enabled);
-		Swipe();
+		Swipe(900, 300);
+		Wait(0.5f);
 		Assert.Equal(500, shop.CurrentTierPrice);
 		Assert.Equal("500", shop.buyButton.text.text);
 		Assert.True(shop.buyButton.Enabled);

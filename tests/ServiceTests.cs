@@ -11,14 +11,6 @@ using Object = UnityEngine.Object;
 
 public class ServiceTests : GameTest
 {
-	void Swipe(float fromX, float toX)
-	{
-		EngineHost.Press(fromX, 1000); EngineHost.Frame();
-		EngineHost.Move(toX, 1000); EngineHost.Frame();
-		EngineHost.Release(toX, 1000); EngineHost.Frame();
-		EngineHost.Frame();
-	}
-
 	void OpenShop()
 	{
 		Tap("homeUI/shopButton");

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace GameAnalyticsSDK
 {
-	public enum GAProgressionStatus { Start, Complete, Fail }
+	public enum GAProgressionStatus { Start, Complete }
 	public enum GAResourceFlowType { Source, Sink }
 
 	public static class GameAnalytics

@@ -9,7 +9,7 @@ using UnityEngine;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable]
-	public struct ObscuredInt : IEquatable<ObscuredInt>
+	public struct ObscuredInt
 	{
 		[SerializeField] int value;
 
@@ -18,16 +18,11 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
 		public static implicit operator int(ObscuredInt o) { return o.value; }
 		public static ObscuredInt operator ++(ObscuredInt o) { return new ObscuredInt(o.value + 1); }
-		public static ObscuredInt operator --(ObscuredInt o) { return new ObscuredInt(o.value - 1); }
-
-		public bool Equals(ObscuredInt other) { return value == other.value; }
-		public override bool Equals(object obj) { return obj is ObscuredInt o && Equals(o); }
-		public override int GetHashCode() { return value.GetHashCode(); }
 		public override string ToString() { return value.ToString(); }
 	}
 
 	[Serializable]
-	public struct ObscuredBool : IEquatable<ObscuredBool>
+	public struct ObscuredBool
 	{
 		[SerializeField] bool value;
 
@@ -35,11 +30,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredBool(bool value) { return new ObscuredBool(value); }
 		public static implicit operator bool(ObscuredBool o) { return o.value; }
-
-		public bool Equals(ObscuredBool other) { return value == other.value; }
-		public override bool Equals(object obj) { return obj is ObscuredBool o && Equals(o); }
-		public override int GetHashCode() { return value.GetHashCode(); }
-		public override string ToString() { return value.ToString(); }
 	}
 
 	/// <summary>Prefs kept in ObscuredPrefs.json under Application.persistentDataPath, read on each access.</summary>
@@ -56,18 +46,14 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 				: new Dictionary<string, string>();
 		}
 
-		static void Save(Dictionary<string, string> prefs)
-		{
-			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(prefs, options));
-		}
+		static void Save(Dictionary<string, string> prefs) { File.WriteAllText(FilePath, JsonSerializer.Serialize(prefs, options)); }
 
 		public static bool HasKey(string key) { return Load().ContainsKey(key); }
 
-		public static string GetString(string key, string defaultValue = "")
+		public static string GetString(string key)
 		{
 			string value;
-			return Load().TryGetValue(key, out value) ? value : defaultValue;
+			return Load().TryGetValue(key, out value) ? value : string.Empty;
 		}
 
 		public static void SetString(string key, string value)

@@ -16,7 +16,7 @@ namespace DG.Tweening
 	/// <summary>A tween over one or more float components; the start is read when it starts (after its delay).</summary>
 	public class Tweener
 	{
-		internal object target, id;
+		internal object target;
 		internal UnityEngine.Object owner;
 		internal bool killed;
 		readonly Func<float[]> get;
@@ -38,20 +38,8 @@ namespace DG.Tweening
 		}
 
 		public Tweener SetEase(Ease ease) { this.ease = ease; return this; }
-		public Tweener SetLoops(int loops, LoopType loopType = LoopType.Restart) { this.loops = loops; this.loopType = loopType; return this; }
-		public Tweener SetDelay(float delay)
-		{
-			this.delay = delay;
-			// A zero-duration tween applied at creation is undone and waits for its delay instead.
-			if (delay > 0 && killed && duration <= 0 && start != null)
-			{
-				set(start);
-				start = null; killed = false;
-				DOTween.Schedule(this);
-			}
-			return this;
-		}
-		public Tweener SetId(object id) { this.id = id; return this; }
+		public Tweener SetLoops(int loops, LoopType loopType) { this.loops = loops; this.loopType = loopType; return this; }
+		public Tweener SetDelay(float delay) { this.delay = delay; return this; }
 		public Tweener OnComplete(TweenCallback action) { onComplete = action; return this; }
 
 		public Tweener SetRelative()
@@ -134,30 +122,17 @@ namespace DG.Tweening
 			return t;
 		}
 
-		/// <summary>Kills the tweens whose target or id is targetOrId; returns how many.</summary>
-		public static int Kill(object targetOrId, bool complete = false)
+		/// <summary>Kills the tweens made on that target (Update drops them from the list).</summary>
+		public static void Kill(object target, bool complete = false)
 		{
-			int n = 0;
 			foreach (Tweener t in tweens.ToArray())
-			{
-				if (t.killed || !((t.target != null && ReferenceEquals(t.target, targetOrId)) || (t.id != null && t.id.Equals(targetOrId)))) continue;
-				t.Kill(complete);
-				n++;
-			}
-			tweens.RemoveAll(t => t.killed);
-			return n;
+				if (t.target != null && ReferenceEquals(t.target, target)) t.Kill(complete);
 		}
 
 		internal static Tweener Add(object target, Func<float[]> get, Action<float[]> set, float[] end, float duration)
 		{
 			Tweener t = new Tweener(target, get, set, end, duration);
-			if (duration <= 0) t.Step(0);
-			else Schedule(t);
-			return t;
-		}
-
-		internal static void Schedule(Tweener t)
-		{
+			if (duration <= 0) { t.Step(0); return t; }
 			if (runner == null)
 			{
 				runner = new GameObject("[DOTween]");
@@ -165,6 +140,7 @@ namespace DG.Tweening
 				UnityEngine.Object.DontDestroyOnLoad(runner);
 			}
 			tweens.Add(t);
+			return t;
 		}
 
 		internal static void Update(float dt)
@@ -214,11 +190,6 @@ namespace DG.Tweening
 		{
 			return DOTween.Add(r, () => new[] { r.color.a },
 				v => { Color c = r.color; c.a = v[0]; r.color = c; }, new[] { endValue }, duration);
-		}
-
-		public static Tweener DOFade(this CanvasGroup g, float endValue, float duration)
-		{
-			return DOTween.Add(g, () => new[] { g.alpha }, v => g.alpha = v[0], new[] { endValue }, duration);
 		}
 
 		public static Tweener DOColor(this Graphic g, Color endValue, float duration)

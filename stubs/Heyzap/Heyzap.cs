@@ -13,19 +13,10 @@ namespace Heyzap
 
 		static HeyzapAds()
 		{
-			EngineHost.OnReset += () =>
-			{
-				NetworkMode = HZNetworkMode.Available;
-				HZBannerAd.IsShowing = false;
-				HZVideoAd.unit = new AdUnit("Video", true);
-				HZIncentivizedAd.unit = new AdUnit("Incentivized", true);
-				HZInterstitialAd.unit = new AdUnit("Interstitial", false);
-			};
+			EngineHost.OnReset += () => NetworkMode = HZNetworkMode.Available;
 		}
 
 		public static HZNetworkMode NetworkMode { get; set; }
-
-		internal static void Init() { }
 
 		public static void Start(string publisherId, int flags) { Debug.Log("[Heyzap] Start " + publisherId + " flags " + flags); }
 		public static void ShowMediationTestSuite() { Debug.Log("[Heyzap] ShowMediationTestSuite"); }
@@ -38,7 +29,11 @@ namespace Heyzap
 		bool fetched;
 		public Action<string, string> listener;
 
-		public AdUnit(string kind, bool needsFetch) { this.kind = kind; this.needsFetch = needsFetch; HeyzapAds.Init(); }
+		public AdUnit(string kind, bool needsFetch)
+		{
+			this.kind = kind; this.needsFetch = needsFetch;
+			EngineHost.OnReset += () => { fetched = false; listener = null; };
+		}
 
 		public void Fetch() { fetched = true; Debug.Log("[Heyzap] Fetch " + kind); }
 
@@ -55,11 +50,10 @@ namespace Heyzap
 				endState = "incentivized_result_incomplete";
 			}
 			Report("show");
-			AdUnit self = this;
 			PluginTimer.After(seconds, () =>
 			{
-				if (endState != null) self.Report(endState);
-				self.Report("hide");
+				if (endState != null) Report(endState);
+				Report("hide");
 			});
 		}
 
@@ -72,43 +66,42 @@ namespace Heyzap
 
 	public static class HZVideoAd
 	{
-		public delegate void AdDisplayListener(string state, string tag);
-		internal static AdUnit unit = new AdUnit("Video", true);
+		static readonly AdUnit unit = new AdUnit("Video", true);
 		public static void Fetch() { unit.Fetch(); }
 		public static bool IsAvailable() { return unit.IsAvailable(); }
 		public static void Show() { unit.Show(2, null); }
-		public static void SetDisplayListener(AdDisplayListener l) { unit.listener = l == null ? null : new Action<string, string>(l); }
 	}
 
 	public static class HZIncentivizedAd
 	{
 		public delegate void AdDisplayListener(string state, string tag);
-		internal static AdUnit unit = new AdUnit("Incentivized", true);
+		static readonly AdUnit unit = new AdUnit("Incentivized", true);
 		public static void Fetch() { unit.Fetch(); }
 		public static bool IsAvailable() { return unit.IsAvailable(); }
 		public static void Show() { unit.Show(6, "incentivized_result_complete"); }
-		public static void SetDisplayListener(AdDisplayListener l) { unit.listener = l == null ? null : new Action<string, string>(l); }
+		public static void SetDisplayListener(AdDisplayListener l) { unit.listener = new Action<string, string>(l); }
 	}
 
 	public static class HZInterstitialAd
 	{
 		public delegate void AdDisplayListener(string state, string tag);
-		internal static AdUnit unit = new AdUnit("Interstitial", false);
-		public static bool IsAvailable() { return unit.IsAvailable(); }
+		static readonly AdUnit unit = new AdUnit("Interstitial", false);
 		public static void Show() { unit.Show(2, null); }
-		public static void SetDisplayListener(AdDisplayListener l) { unit.listener = l == null ? null : new Action<string, string>(l); }
+		public static void SetDisplayListener(AdDisplayListener l) { unit.listener = new Action<string, string>(l); }
 	}
 
 	public class HZBannerShowOptions
 	{
-		public const string POSITION_TOP = "top";
 		public const string POSITION_BOTTOM = "bottom";
 		public string Position = POSITION_BOTTOM;
 	}
 
 	public static class HZBannerAd
 	{
-		static HZBannerAd() { HeyzapAds.Init(); }
+		static HZBannerAd()
+		{
+			EngineHost.OnReset += () => IsShowing = false;
+		}
 
 		/// <summary>Whether the banner is shown (for tests).</summary>
 		public static bool IsShowing { get; internal set; }

@@ -1,4 +1,4 @@
-// Stand-in for the Messenger plugin (the Unity wiki's Advanced C# Messenger): named broadcasts with 0 to 4 typed arguments.
+// Stand-in for the Messenger plugin (the Unity wiki's Advanced C# Messenger): named broadcasts with 0, 1, 2 or 4 typed arguments.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -6,7 +6,6 @@ using UnityEngine;
 public delegate void Callback();
 public delegate void Callback<T>(T arg1);
 public delegate void Callback<T, U>(T arg1, U arg2);
-public delegate void Callback<T, U, V>(T arg1, U arg2, V arg3);
 public delegate void Callback<T, U, V, X>(T arg1, U arg2, V arg3, X arg4);
 
 public static class Messenger
@@ -15,11 +14,8 @@ public static class Messenger
 
 	static Messenger()
 	{
-		EngineHost.OnReset += Cleanup;
+		EngineHost.OnReset += eventTable.Clear;
 	}
-
-	/// <summary>Removes every listener.</summary>
-	public static void Cleanup() { eventTable.Clear(); }
 
 	static void Add(string eventType, Delegate handler)
 	{
@@ -28,16 +24,7 @@ public static class Messenger
 		eventTable[eventType] = Delegate.Combine(d, handler);
 	}
 
-	static void Remove(string eventType, Delegate handler)
-	{
-		Delegate d;
-		if (!eventTable.TryGetValue(eventType, out d)) return;
-		d = Delegate.Remove(d, handler);
-		if (d == null) eventTable.Remove(eventType);
-		else eventTable[eventType] = d;
-	}
-
-	// The delegate read here is immutable, so listeners added or removed during a broadcast do not disturb it.
+	// The delegate read here is immutable, so listeners added during a broadcast do not disturb it.
 	static T Get<T>(string eventType) where T : class
 	{
 		Delegate d;
@@ -47,18 +34,10 @@ public static class Messenger
 	public static void AddListener(string eventType, Callback handler) { Add(eventType, handler); }
 	public static void AddListener<T>(string eventType, Callback<T> handler) { Add(eventType, handler); }
 	public static void AddListener<T, U>(string eventType, Callback<T, U> handler) { Add(eventType, handler); }
-	public static void AddListener<T, U, V>(string eventType, Callback<T, U, V> handler) { Add(eventType, handler); }
 	public static void AddListener<T, U, V, X>(string eventType, Callback<T, U, V, X> handler) { Add(eventType, handler); }
-
-	public static void RemoveListener(string eventType, Callback handler) { Remove(eventType, handler); }
-	public static void RemoveListener<T>(string eventType, Callback<T> handler) { Remove(eventType, handler); }
-	public static void RemoveListener<T, U>(string eventType, Callback<T, U> handler) { Remove(eventType, handler); }
-	public static void RemoveListener<T, U, V>(string eventType, Callback<T, U, V> handler) { Remove(eventType, handler); }
-	public static void RemoveListener<T, U, V, X>(string eventType, Callback<T, U, V, X> handler) { Remove(eventType, handler); }
 
 	public static void Broadcast(string eventType) { Get<Callback>(eventType)?.Invoke(); }
 	public static void Broadcast<T>(string eventType, T arg1) { Get<Callback<T>>(eventType)?.Invoke(arg1); }
 	public static void Broadcast<T, U>(string eventType, T arg1, U arg2) { Get<Callback<T, U>>(eventType)?.Invoke(arg1, arg2); }
-	public static void Broadcast<T, U, V>(string eventType, T arg1, U arg2, V arg3) { Get<Callback<T, U, V>>(eventType)?.Invoke(arg1, arg2, arg3); }
 	public static void Broadcast<T, U, V, X>(string eventType, T arg1, U arg2, V arg3, X arg4) { Get<Callback<T, U, V, X>>(eventType)?.Invoke(arg1, arg2, arg3, arg4); }
 }

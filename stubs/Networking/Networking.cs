@@ -16,29 +16,22 @@ namespace UnityEngine.Networking
 		public string text { get; internal set; }
 	}
 
-	public class UnityWebRequestAsyncOperation : AsyncOperation
-	{
-		public override bool isDone => true;
-		public override float progress => 1;
-	}
-
 	public class UnityWebRequest : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
+		readonly string url;
 		readonly WWWForm form;
-		public string url { get; private set; }
 		public bool isNetworkError { get; private set; }
 		public bool isHttpError { get; private set; }
-		public long responseCode { get; private set; }
-		public string error { get; private set; }
 		public DownloadHandler downloadHandler { get; private set; }
 
 		UnityWebRequest(string url, WWWForm form) { this.url = url; this.form = form; downloadHandler = new DownloadHandler(); }
 
 		public static UnityWebRequest Post(string uri, WWWForm form) { return new UnityWebRequest(uri, form); }
 
-		public UnityWebRequestAsyncOperation SendWebRequest()
+		/// <summary>Done when it returns: the request has already been answered.</summary>
+		public AsyncOperation SendWebRequest()
 		{
 			Debug.Log("[UnityWebRequest] POST " + url);
 			try
@@ -46,18 +39,15 @@ namespace UnityEngine.Networking
 				HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url) { Content = new FormUrlEncodedContent(form.fields) };
 				using (HttpResponseMessage response = client.Send(request))
 				{
-					responseCode = (long)response.StatusCode;
 					downloadHandler.text = new System.IO.StreamReader(response.Content.ReadAsStream()).ReadToEnd();
-					isHttpError = responseCode >= 400;
-					if (isHttpError) error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
+					isHttpError = (int)response.StatusCode >= 400;
 				}
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
 				isNetworkError = true;
-				error = e.Message;
 			}
-			return new UnityWebRequestAsyncOperation();
+			return new AsyncOperation { doneValue = true, progressValue = 1 };
 		}
 
 		public void Dispose() { }

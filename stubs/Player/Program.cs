@@ -42,6 +42,9 @@ static class Program
 		return 0;
 	}
 
+	/// <summary>
+	/// Runs one command; a command that acts on the game is followed by one frame.
+	/// </summary>
 	static void Run(string command)
 	{
 		string[] words = command.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
@@ -50,57 +53,50 @@ static class Program
 		switch (words[0])
 		{
 			case "wait":
-				EngineHost.Run(float.Parse(arg, CultureInfo.InvariantCulture));
-				break;
+				EngineHost.Run(Number(arg));
+				return;
 			case "tap":
 				int hash = arg.LastIndexOf('#');
 				int index = hash >= 0 ? int.Parse(arg.Substring(hash + 1)) : 0;
 				if (!EngineHost.Tap(hash >= 0 ? arg.Substring(0, hash) : arg, index))
 					Console.WriteLine("! nothing to tap at " + arg);
-				EngineHost.Frame();
 				break;
 			case "press":
 				EngineHost.Press(Number(xy[0]), Number(xy[1]));
-				EngineHost.Frame();
 				break;
 			case "move":
 				EngineHost.Move(Number(xy[0]), Number(xy[1]));
-				EngineHost.Frame();
 				break;
 			case "release":
 				EngineHost.Release(Number(xy[0]), Number(xy[1]));
-				EngineHost.Frame();
 				break;
 			case "key":
 				EngineHost.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
-				EngineHost.Frame();
 				break;
 			case "gui":
 				EngineHost.PressGui(arg);
-				EngineHost.Frame();
 				break;
 			case "alert":
 				if (!MobileNative.PressAlertButton(arg))
 					Console.WriteLine("! no dialog button " + arg);
-				EngineHost.Frame();
 				break;
 			case "focus":
 				EngineHost.SetFocus(arg == "in");
-				EngineHost.Frame();
 				break;
 			case "ads":
 				HeyzapAds.NetworkMode = arg == "off" ? HZNetworkMode.None : arg == "skip" ? HZNetworkMode.SkipNextRewarded : HZNetworkMode.Available;
-				break;
+				return;
 			case "state":
 				PrintState();
-				break;
+				return;
 			case "quit":
 				Application.Quit();
-				break;
+				return;
 			default:
 				Console.WriteLine("! unknown command " + words[0]);
-				break;
+				return;
 		}
+		EngineHost.Frame();
 	}
 
 	static float Number(string text)

@@ -1,16 +1,15 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): a plain store that answers unpaid; only a test's own call makes the next purchase pay.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
 namespace UnityEngine.Purchasing
 {
-	public enum ProductType { Consumable, NonConsumable, Subscription }
-	public enum PurchaseProcessingResult { Complete, Pending }
-	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+	public enum ProductType { NonConsumable }
+	public enum PurchaseProcessingResult { Complete }
+	public enum PurchaseFailureReason { PaymentDeclined, DuplicateTransaction }
+	public enum InitializationFailureReason { NoProductsAvailable }
 
 	public interface IPurchasingModule { }
 	public interface IStoreConfiguration { }
@@ -51,17 +50,8 @@ namespace UnityEngine.Purchasing
 		public static StandardPurchasingModule Instance() { return new StandardPurchasingModule(); }
 	}
 
-	public static class AppleAppStore { public const string Name = "AppleAppStore"; }
-	public static class GooglePlay { public const string Name = "GooglePlay"; }
-
-	/// <summary>Store-specific ids: Add(id, stores).</summary>
-	public class IDs : IEnumerable<KeyValuePair<string, string>>
-	{
-		readonly Dictionary<string, string> ids = new Dictionary<string, string>();
-		public void Add(string id, params string[] stores) { foreach (string s in stores) ids[s] = id; }
-		public IEnumerator<KeyValuePair<string, string>> GetEnumerator() { return ids.GetEnumerator(); }
-		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
-	}
+	/// <summary>Store-specific ids; the caller makes one but adds none.</summary>
+	public class IDs { }
 
 	public class ConfigurationBuilder
 	{
@@ -71,26 +61,23 @@ namespace UnityEngine.Purchasing
 
 		public T Configure<T>() where T : IStoreConfiguration { return (T)(object)UnityPurchasing.store; }
 
-		public ConfigurationBuilder AddProduct(string id, ProductType type) { return AddProduct(id, type, null); }
-
-		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
+		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
-			products.Add(new ProductDefinition(id, type));
+			products.Add(new ProductDefinition { id = id });
 			return this;
 		}
 	}
 
 	public class ProductDefinition
 	{
-		public string id { get; private set; }
-		public ProductType type { get; private set; }
-		public ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+		public string id { get; internal set; }
 	}
 
+	/// <summary>AddProduct gives the store no prices, so it has none to answer: no currency, price 0.</summary>
 	public class ProductMetadata
 	{
-		public string localizedTitle, localizedDescription, isoCurrencyCode = "USD", localizedPriceString = "$0.99";
-		public decimal localizedPrice = 0.99m;
+		public string localizedTitle, localizedDescription, isoCurrencyCode, localizedPriceString;
+		public decimal localizedPrice;
 	}
 
 	public class Product
@@ -116,10 +103,8 @@ namespace UnityEngine.Purchasing
 
 	public class PurchaseFailureDescription
 	{
-		public string productId { get; private set; }
-		public PurchaseFailureReason reason { get; private set; }
-		public string message { get; private set; }
-		public PurchaseFailureDescription(string productId, PurchaseFailureReason reason, string message) { this.productId = productId; this.reason = reason; this.message = message; }
+		public PurchaseFailureReason reason { get; internal set; }
+		public string message { get; internal set; }
 	}
 
 	public static class UnityPurchasing
@@ -169,7 +154,7 @@ namespace UnityEngine.Purchasing
 
 		public void RestoreTransactions(Action<bool> callback) { Debug.Log("[Purchasing] RestoreTransactions"); callback(true); }
 
-		public string GetLastStoreSpecificPurchaseErrorCode() { return lastFailure == null ? "None" : lastFailure.reason.ToString(); }
+		public string GetLastStoreSpecificPurchaseErrorCode() { return lastFailure.reason.ToString(); }
 		public PurchaseFailureDescription GetLastPurchaseFailureDescription() { return lastFailure; }
 
 		// The answer comes on the next frame, as a real store answers after its own dialog.
@@ -179,13 +164,11 @@ namespace UnityEngine.Purchasing
 			string tid = approve;
 			PurchaseFailureReason reason = fail ?? PurchaseFailureReason.PaymentDeclined;
 			approve = null; fail = null;
-			Store self = this;
 			PluginTimer.After(0, () =>
 			{
-				if (UnityPurchasing.store != self) return;
 				if (tid == null)
 				{
-					lastFailure = new PurchaseFailureDescription(product.definition.id, reason, reason == PurchaseFailureReason.PaymentDeclined ? "Payment declined: this store takes no payment." : reason.ToString());
+					lastFailure = new PurchaseFailureDescription { reason = reason, message = reason == PurchaseFailureReason.PaymentDeclined ? "Payment declined: this store takes no payment." : reason.ToString() };
 					Debug.Log("[Purchasing] Purchase failed " + product.definition.id + ": " + reason);
 					listener.OnPurchaseFailed(product, reason);
 					return;

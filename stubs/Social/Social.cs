@@ -11,7 +11,6 @@ namespace UnityEngine.SocialPlatforms
 	{
 		void Authenticate(Action<bool> callback);
 		bool authenticated { get; }
-		string userName { get; }
 	}
 }
 
@@ -22,13 +21,12 @@ namespace UnityEngine
 		class LocalUser : ILocalUser
 		{
 			public bool authenticated { get; private set; }
-			public string userName { get { return authenticated ? "Player" : string.Empty; } }
 
 			public void Authenticate(Action<bool> callback)
 			{
 				authenticated = true;
 				Debug.Log("[Social] Authenticate: success");
-				if (callback != null) callback(true);
+				callback(true);
 			}
 		}
 
@@ -44,7 +42,7 @@ namespace UnityEngine
 		public static void ReportScore(long score, string board, Action<bool> callback)
 		{
 			Debug.Log("[Social] ReportScore " + score + " " + board);
-			if (callback != null) callback(user.authenticated);
+			callback(user.authenticated);
 		}
 
 		public static void ShowLeaderboardUI() { Debug.Log("[Social] ShowLeaderboardUI"); }
@@ -58,7 +56,6 @@ namespace UnityEngine
 		public static void CaptureScreenshot(string filename)
 		{
 			string path = Path.Combine(Application.persistentDataPath, filename);
-			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			File.WriteAllBytes(path, Convert.FromBase64String(Png));
 			Debug.Log("[ScreenCapture] CaptureScreenshot " + path);
 		}
@@ -66,7 +63,7 @@ namespace UnityEngine
 
 	public delegate void AndroidJavaRunnable();
 
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		/// <summary>Every logged Java call, for tests.</summary>
 		public static readonly List<string> Calls = new List<string>();
@@ -109,11 +106,8 @@ namespace UnityEngine
 		}
 
 		public T Call<T>(string methodName, params object[] args) { Log(name + "." + methodName + "(" + Args(args) + ")"); return Return<T>(name + "." + methodName + "()"); }
-		public void CallStatic(string methodName, params object[] args) { Log(name + "." + methodName + "(" + Args(args) + ")"); }
-		public T CallStatic<T>(string methodName, params object[] args) { Log(name + "." + methodName + "(" + Args(args) + ")"); return Return<T>(name + "." + methodName + "()"); }
+		public T CallStatic<T>(string methodName, params object[] args) { return Call<T>(methodName, args); }
 		public T GetStatic<T>(string fieldName) { Log(name + "." + fieldName); return Return<T>(name + "." + fieldName); }
-
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage => EngineHost.SystemLanguage;
 		public static string identifier => "com.example.game";
 		public static string version => "1.0";
-		public static bool isEditor => false;
 		public static int targetFrameRate { get; set; } = -1;
 
 		/// <summary>Env PERSISTENT_DATA_PATH (read on every access), else ./PersistentData; created when needed.</summary>

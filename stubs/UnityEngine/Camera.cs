@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine (Camera): an orthographic camera looking down -z at its transform position; ScreenToWorldPoint over its viewport rect.
-using System.Linq;
-
 namespace UnityEngine
 {
 	public class Camera : Behaviour
@@ -8,9 +6,6 @@ namespace UnityEngine
 		[field: SerializeField] public bool orthographic { get; set; } = true;
 		[field: SerializeField] public float orthographicSize { get; set; } = 5f;
 		[field: SerializeField] public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-
-		/// <summary>The first enabled camera on an active object.</summary>
-		public static Camera main => Engine.ActiveComponents(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled);
 
 		public float aspect => Screen.width * rect.width / (Screen.height * rect.height);
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (components): Component (gameObject, transform, tag, GetComponent*) and Behaviour (enabled).
+// Stand-in for UnityEngine (components): Component (gameObject, transform, GetComponent*) and Behaviour (enabled).
 namespace UnityEngine
 {
 	public class Component : Object
@@ -6,13 +6,9 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
-		public bool CompareTag(string tag) => gameObject.tag == tag;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(System.Type type) => gameObject.GetComponent(type);
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 
 		/// <summary>The object became active in the hierarchy (or the component was added to an active one).</summary>

@@ -24,7 +24,7 @@ namespace UnityEngine
 		internal static readonly List<ParticleSystem> particles = new();
 		internal static readonly List<Coroutine> coroutines = new();
 		internal static readonly List<InvokeEntry> invokes = new();
-		internal static readonly List<(Object obj, double due)> destroyQueue = new();
+		internal static readonly List<Object> destroyQueue = new();
 		internal static string guiPress;
 		static int updatePasses, endPasses, fixedPasses;
 		static readonly string[] messageNames = Enum.GetNames(typeof(Msg));
@@ -76,9 +76,8 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour b in behaviours.ToArray())
 			{
-				MethodInfo mi = b.Messages[(int)m];
-				if ((mi == null && b.started) || !b.isLive) continue;
 				EnsureStarted(b);
+				MethodInfo mi = b.Messages[(int)m];
 				if (mi != null && b.isLive) Call(b, mi, null);
 			}
 		}
@@ -142,22 +141,20 @@ namespace UnityEngine
 
 		internal static void ActivationChanged(GameObject go, bool active)
 		{
-			var list = new List<Component>();
-			Collect(go, list, null);
-			foreach (Component c in list)
+			foreach (Component c in Components(go, false))
 				if (!c.destroyed && c.gameObject.activeInHierarchy == active)
 				{
 					if (active) c.OnActivate(); else c.OnDeactivate();
 				}
 		}
 
-		/// <summary>Components of an object and its children: the active-self ones, or all when `all` collects the objects.</summary>
-		static void Collect(GameObject go, List<Component> list, List<GameObject> all)
+		/// <summary>Components of an object and its children: all of them, or only those below active-self children.</summary>
+		static List<Component> Components(GameObject go, bool all)
 		{
-			list.AddRange(go.components);
-			all?.Add(go);
+			var list = new List<Component>(go.components);
 			foreach (Transform child in go.transform.children)
-				if (all != null || child.gameObject.activeSelf) Collect(child.gameObject, list, all);
+				if (all || child.gameObject.activeSelf) list.AddRange(Components(child.gameObject, all));
+			return list;
 		}
 
 		/// <summary>Depth first, in hierarchy order; activeOnly skips inactive subtrees.</summary>
@@ -272,10 +269,10 @@ namespace UnityEngine
 
 		static void ProcessDestroys()
 		{
-			for (double now = Time.Now + 1e-9; destroyQueue.Exists(d => d.due <= now);)
+			while (destroyQueue.Count > 0)
 			{
-				var ready = destroyQueue.Where(d => d.due <= now).Select(d => d.obj).ToList();
-				destroyQueue.RemoveAll(d => d.due <= now);
+				Object[] ready = destroyQueue.ToArray();
+				destroyQueue.Clear();
 				foreach (Object o in ready) DestroyNow(o);
 			}
 			Compact();
@@ -286,12 +283,9 @@ namespace UnityEngine
 			if (o.destroyed) return;
 			if (o is GameObject go)
 			{
-				var list = new List<Component>();
-				var all = new List<GameObject>();
-				Collect(go, list, all);
+				List<Component> list = Components(go, true);
 				foreach (Component c in list) if (!c.destroyed) c.OnDestroyed();
-				foreach (GameObject g in all) g.destroyed = true;
-				foreach (Component c in list) c.destroyed = true;
+				foreach (Component c in list) c.destroyed = c.gameObject.destroyed = true;
 				go.transform.Detach();
 			}
 			else if (o is Transform) Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
@@ -361,7 +355,6 @@ namespace UnityEngine
 			Random.InitState(0);
 			Resources.Clear();
 			Application.Reset();
-			GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one);
 			AudioListener.pause = false;
 			AudioListener.volume = 1f;
 			GuiLabels.Clear();

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public static class GUI
 	{
-		public static Matrix4x4 matrix { get; set; } = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one);
+		public static Matrix4x4 matrix { get; set; }
 	}
 
 	public static class GUILayout

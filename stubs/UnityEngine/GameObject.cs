@@ -11,7 +11,6 @@ namespace UnityEngine
 		internal bool activeSelfField;
 		internal bool keep;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 
 		/// <summary>A new root; every transform is a RectTransform.</summary>
@@ -71,7 +70,6 @@ namespace UnityEngine
 		}
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-		public T GetComponentInChildren<T>(bool includeInactive = false) => InChildren<T>(includeInactive).FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => InChildren<T>(includeInactive).ToArray();
 
 		IEnumerable<T> InChildren<T>(bool includeInactive)

@@ -10,12 +10,11 @@ namespace UnityEngine
 		internal static readonly List<KeyCode> pendingKeys = new();
 		static readonly HashSet<KeyCode> keysDown = new();
 		static Vector3 mouse;
-		static bool held, down, up;
+		static bool down, up;
 
 		public static Vector3 mousePosition => mouse;
 		public static bool GetMouseButtonDown(int button) => button == 0 && down;
 		public static bool GetMouseButtonUp(int button) => button == 0 && up;
-		public static bool GetMouseButton(int button) => button == 0 && held;
 		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
 
 		/// <summary>Applies the pending keys and at most one finger event.</summary>
@@ -28,15 +27,15 @@ namespace UnityEngine
 			if (events.Count == 0) return;
 			var e = events.Dequeue();
 			mouse = new Vector3(e.x, e.y, 0);
-			if (e.kind == Down) down = held = true;
-			else if (e.kind == Up) { up = true; held = false; }
+			if (e.kind == Down) down = true;
+			else if (e.kind == Up) up = true;
 		}
 
 		internal static void Reset()
 		{
 			events.Clear(); pendingKeys.Clear(); keysDown.Clear();
 			mouse = Vector3.zero;
-			held = down = up = false;
+			down = up = false;
 		}
 	}
 }

@@ -16,13 +16,11 @@ namespace UnityEngine
 	{
 		static readonly JsonDocumentOptions readOptions = new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip };
 
-		public static string ToJson(object obj) => ToJson(obj, false);
-
-		public static string ToJson(object obj, bool prettyPrint)
+		public static string ToJson(object obj)
 		{
 			if (obj == null) return "";
 			var stream = new MemoryStream();
-			using (var w = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = prettyPrint, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
+			using (var w = new Utf8JsonWriter(stream, new JsonWriterOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
 				WriteObject(w, obj, 0);
 			return Encoding.UTF8.GetString(stream.ToArray());
 		}
@@ -109,10 +107,7 @@ namespace UnityEngine
 				case JsonArray ja:
 					Type et = Serial.ElementType(t);
 					if (et == null) return current;
-					var items = ja.Select(x => Read(x, et, et.IsValueType ? Activator.CreateInstance(et) : null)).ToList();
-					IList list = t.IsArray ? Array.CreateInstance(et, items.Count) : (IList)Activator.CreateInstance(t);
-					for (int k = 0; k < items.Count; k++) { if (t.IsArray) list[k] = items[k]; else list.Add(items[k]); }
-					return list;
+					return Serial.List(t, et, ja.Select(x => Read(x, et, et.IsValueType ? Activator.CreateInstance(et) : null)).ToList());
 				case JsonObject jo:
 					if (!Serial.IsComposite(t)) return current;
 					return Fill(jo, current ?? Activator.CreateInstance(t, true));
@@ -143,6 +138,14 @@ namespace UnityEngine
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
 			Type e = ElementType(t);
 			return e != null ? ElementType(e) == null && Ok(e) : IsComposite(t);
+		}
+
+		/// <summary>An array or List of type t holding the items.</summary>
+		internal static IList List(Type t, Type et, List<object> items)
+		{
+			IList list = t.IsArray ? Array.CreateInstance(et, items.Count) : (IList)Activator.CreateInstance(t);
+			for (int i = 0; i < items.Count; i++) { if (t.IsArray) list[i] = items[i]; else list.Add(items[i]); }
+			return list;
 		}
 
 		internal static Type ElementType(Type t) =>

@@ -13,10 +13,6 @@ namespace UnityEngine
 
 		public static Vector2 zero => new(0, 0);
 		public static Vector2 one => new(1, 1);
-		public static Vector2 up => new(0, 1);
-		public static Vector2 down => new(0, -1);
-		public static Vector2 left => new(-1, 0);
-		public static Vector2 right => new(1, 0);
 
 		public float sqrMagnitude => x * x + y * y;
 		public float magnitude => (float)Math.Sqrt(x * x + y * y);
@@ -24,9 +20,6 @@ namespace UnityEngine
 		public void Normalize() { float m = magnitude; this = m > 1E-05f ? this / m : zero; }
 
 		public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
-		public static Vector2 Reflect(Vector2 inDirection, Vector2 inNormal) => inDirection - 2f * Dot(inDirection, inNormal) * inNormal;
-		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return new(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new(a.x - b.x, a.y - b.y);
@@ -52,20 +45,11 @@ namespace UnityEngine
 
 		public static Vector3 zero => new(0, 0, 0);
 		public static Vector3 one => new(1, 1, 1);
-		public static Vector3 up => new(0, 1, 0);
-		public static Vector3 down => new(0, -1, 0);
-		public static Vector3 left => new(-1, 0, 0);
-		public static Vector3 right => new(1, 0, 0);
 
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-		public Vector3 normalized { get { Vector3 v = this; v.Normalize(); return v; } }
-		public void Normalize() { float m = magnitude; this = m > 1E-05f ? this / m : zero; }
 
-		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal) => inDirection - 2f * Dot(inDirection, inNormal) * inNormal;
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		internal static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
 		internal static Vector3 Unscale(Vector3 a, Vector3 b) => new(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 
@@ -91,15 +75,14 @@ namespace UnityEngine
 		public static Quaternion identity => new(0, 0, 0, 1);
 
 		/// <summary>Unity's order: around z, then x, then y (degrees).</summary>
-		public static Quaternion Euler(float x, float y, float z)
+		public static Quaternion Euler(Vector3 euler)
 		{
-			double hx = x * Math.PI / 360, hy = y * Math.PI / 360, hz = z * Math.PI / 360;
+			double hx = euler.x * Math.PI / 360, hy = euler.y * Math.PI / 360, hz = euler.z * Math.PI / 360;
 			var qx = new Quaternion((float)Math.Sin(hx), 0, 0, (float)Math.Cos(hx));
 			var qy = new Quaternion(0, (float)Math.Sin(hy), 0, (float)Math.Cos(hy));
 			var qz = new Quaternion(0, 0, (float)Math.Sin(hz), (float)Math.Cos(hz));
 			return Mul(Mul(qy, qx), qz);
 		}
-		public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
 		public Vector3 eulerAngles
 		{
@@ -128,13 +111,10 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Kept, not computed: nothing reads its entries.</summary>
+	/// <summary>Nothing reads its entries, so none are kept.</summary>
 	public struct Matrix4x4
 	{
-		Vector3 translation, scale;
-		Quaternion rotation;
-
-		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4 { translation = pos, rotation = q, scale = s };
+		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => default;
 	}
 
 	[Serializable]
@@ -143,23 +123,13 @@ namespace UnityEngine
 		public float r, g, b, a;
 
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
 		public static Color white => new(1, 1, 1, 1);
-		public static Color black => new(0, 0, 0, 1);
 		public static Color yellow => new(1, 0.921568632f, 0.0156862754f, 1);
 		public static Color red => new(1, 0, 0, 1);
 		public static Color green => new(0, 1, 0, 1);
-		public static Color blue => new(0, 0, 1, 1);
 		public static Color cyan => new(0, 1, 1, 1);
-		public static Color clear => new(0, 0, 0, 0);
 		public static Color gray => new(0.5f, 0.5f, 0.5f, 1);
-
-		public static Color Lerp(Color x, Color y, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-		}
 
 		public static bool operator ==(Color x, Color y)
 		{
@@ -184,27 +154,17 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 
 		public static float Abs(float f) => Math.Abs(f);
-		public static int Abs(int v) => Math.Abs(v);
-		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
-		public static float Max(float a, float b) => a > b ? a : b;
 		public static int Max(int a, int b) => a > b ? a : b;
-		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
 		public static float Floor(float f) => (float)Math.Floor(f);
 		public static float Ceil(float f) => (float)Math.Ceiling(f);
-		public static float Round(float f) => (float)Math.Round(f);
-		public static int RoundToInt(float f) => (int)Math.Round(f);
-		public static int FloorToInt(float f) => (int)Math.Floor(f);
-		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Sign(float f) => f >= 0 ? 1f : -1f;
 		public static float Sqrt(float f) => (float)Math.Sqrt(f);
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Cos(float f) => (float)Math.Cos(f);
-		public static bool Approximately(float a, float b) =>
-			Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
 	}
 
 	/// <summary>Deterministic xorshift128 generator, seeded like Unity's InitState.</summary>
@@ -239,15 +199,6 @@ namespace UnityEngine
 			if (span == 0) return min;
 			long r = (long)(Next() % (ulong)Math.Abs(span));
 			return (int)(span > 0 ? min + r : min - r);
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				double a = value * 2 * Math.PI, r = Math.Sqrt(value);
-				return new((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a)));
-			}
 		}
 	}
 }

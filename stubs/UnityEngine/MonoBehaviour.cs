@@ -11,15 +11,11 @@ namespace UnityEngine
 		internal MethodInfo[] Messages => messages ??= Engine.MessagesOf(GetType());
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.Stop(routine); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, 0f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Engine.CancelInvokes(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-		public bool IsInvoking() => Engine.invokes.Exists(i => ReferenceEquals(i.owner, this));
-		public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.method == methodName);
 
 		internal override void OnActivate()
 		{
@@ -71,12 +67,12 @@ namespace UnityEngine
 		internal bool done;
 	}
 
-	/// <summary>Yielded by a coroutine to wait until isDone; subclasses may override progress and isDone.</summary>
+	/// <summary>Yielded by a coroutine to wait until isDone; subclasses may override isDone.</summary>
 	public class AsyncOperation : YieldInstruction
 	{
 		internal float progressValue;
 		internal bool doneValue;
-		public virtual float progress => progressValue;
+		public float progress => progressValue;
 		public virtual bool isDone => doneValue;
 		public bool allowSceneActivation { get; set; } = true;
 	}

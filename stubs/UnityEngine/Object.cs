@@ -20,10 +20,9 @@ namespace UnityEngine
 
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t)
+		public static void Destroy(Object obj)
 		{
-			if (!Dead(obj)) Engine.destroyQueue.Add((obj, t > 0 ? Time.Now + t : double.MinValue));
+			if (!Dead(obj)) Engine.destroyQueue.Add(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
@@ -33,27 +32,24 @@ namespace UnityEngine
 			if (!Dead(go)) go.transform.root.gameObject.keep = true;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static Object FindObjectOfType(Type type) => Engine.ActiveComponents(type).FirstOrDefault();
+		public static T FindObjectOfType<T>() where T : Object => (T)Engine.ActiveComponents(typeof(T)).FirstOrDefault();
 		public static T[] FindObjectsOfType<T>() where T : Object => Engine.ActiveComponents(typeof(T)).Cast<T>().ToArray();
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
+		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original);
 
 		/// <summary>
 		/// Copies the whole hierarchy with its components, then the serialized fields; references to
 		/// objects inside the copy are remapped to the copies. The copy wakes when activated at the end.
 		/// </summary>
-		static Object Clone(Object original, Transform parent)
+		static Object Clone(Object original)
 		{
 			if (Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
 			GameObject root = CopyTree(src, null, map);
 			root.name = src.name + "(Clone)";
-			Transform rt = root.transform, st = src.transform;
-			if (parent != null) rt.Reparent(parent);
-			else { rt.localPosition = st.position; rt.localRotation = st.rotation; }
+			root.transform.localPosition = src.transform.position;
+			root.transform.localRotation = src.transform.rotation;
 			foreach (var pair in map)
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
 			root.SetActive(src.activeSelf);
@@ -85,13 +81,7 @@ namespace UnityEngine
 			if (v == null || v is string || t.IsValueType) return v;
 			if (v is Object o) return map.TryGetValue(o, out Object copy) ? copy : o;
 			Type et = Serial.ElementType(t);
-			if (et != null)
-			{
-				var items = ((IEnumerable)v).Cast<object>().Select(e => CopyValue(e, et, map)).ToList();
-				IList list = t.IsArray ? Array.CreateInstance(et, items.Count) : (IList)Activator.CreateInstance(t);
-				for (int i = 0; i < items.Count; i++) { if (t.IsArray) list[i] = items[i]; else list.Add(items[i]); }
-				return list;
-			}
+			if (et != null) return Serial.List(t, et, ((IEnumerable)v).Cast<object>().Select(e => CopyValue(e, et, map)).ToList());
 			object c = Activator.CreateInstance(v.GetType(), true);
 			CopyFields(v, c, map);
 			return c;

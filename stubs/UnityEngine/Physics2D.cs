@@ -4,24 +4,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-
 	public class Rigidbody2D : Component
 	{
 		[field: SerializeField] public Vector2 velocity { get; set; }
-		[field: SerializeField] public RigidbodyType2D bodyType { get; set; }
-
-		public bool isKinematic
-		{
-			get { return bodyType != RigidbodyType2D.Dynamic; }
-			set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-		}
-
-		public Vector2 position
-		{
-			get { return transform.position; }
-			set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-		}
+		[field: SerializeField] public bool isKinematic { get; set; }
 	}
 
 	public class Collider2D : Behaviour
@@ -30,7 +16,6 @@ namespace UnityEngine
 		internal readonly int id = ++lastId;
 
 		[field: SerializeField] public bool isTrigger { get; set; }
-		[field: SerializeField] public Vector2 offset { get; set; }
 
 		public Rigidbody2D attachedRigidbody => gameObject.InParent<Rigidbody2D>();
 
@@ -39,10 +24,8 @@ namespace UnityEngine
 		/// <summary>World centre and half extents (rotation ignored).</summary>
 		internal void Box(out Vector2 center, out Vector2 half)
 		{
-			Vector3 s = transform.lossyScale;
-			Vector3 p = transform.position;
-			center = new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y);
-			half = Size(s) * 0.5f;
+			center = transform.position;
+			half = Size(transform.lossyScale) * 0.5f;
 		}
 	}
 
@@ -61,16 +44,13 @@ namespace UnityEngine
 	public struct ContactPoint2D
 	{
 		public Vector2 point { get; internal set; }
-		public Vector2 normal { get; internal set; }
 	}
 
 	public class Collision2D
 	{
 		public Collider2D collider { get; internal set; }
 		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
 		public ContactPoint2D[] contacts { get; internal set; }
-		public Vector2 relativeVelocity { get; internal set; }
 	}
 
 	/// <summary>The simulation run at every fixed step.</summary>
@@ -88,12 +68,12 @@ namespace UnityEngine
 
 		internal static void Clear() { touching.Clear(); }
 
-		static bool Dynamic(Rigidbody2D rb) => rb != null && rb.bodyType == RigidbodyType2D.Dynamic;
+		static bool Dynamic(Rigidbody2D rb) => rb != null && !rb.isKinematic;
 
 		internal static void Step(float dt)
 		{
 			foreach (Rigidbody2D rb in Engine.bodies.ToArray())
-				if (!rb.destroyed && rb.bodyType != RigidbodyType2D.Static && rb.gameObject.activeInHierarchy && rb.velocity != Vector2.zero)
+				if (!rb.destroyed && rb.gameObject.activeInHierarchy && rb.velocity != Vector2.zero)
 					rb.transform.position += (Vector3)(rb.velocity * dt);
 
 			var bodies = new List<Body>();
@@ -159,11 +139,9 @@ namespace UnityEngine
 			if (dot < 0) m.rb.velocity = v - 2 * dot * n;
 			foreach (Body b in bodies) if (ReferenceEquals(b.rb, m.rb)) b.Update();
 
-			Vector2 rel = v - (s.rb != null ? s.rb.velocity : Vector2.zero);
-			events.Add((m.col.gameObject, Msg.OnCollisionEnter2D, new Collision2D { collider = s.col, relativeVelocity = rel,
-				contacts = new[] { new ContactPoint2D { point = point, normal = n } } }));
-			events.Add((s.col.gameObject, Msg.OnCollisionEnter2D, new Collision2D { collider = m.col, relativeVelocity = -rel,
-				contacts = new[] { new ContactPoint2D { point = point, normal = -n } } }));
+			var contacts = new[] { new ContactPoint2D { point = point } };
+			events.Add((m.col.gameObject, Msg.OnCollisionEnter2D, new Collision2D { collider = s.col, contacts = contacts }));
+			events.Add((s.col.gameObject, Msg.OnCollisionEnter2D, new Collision2D { collider = m.col, contacts = contacts }));
 		}
 	}
 }

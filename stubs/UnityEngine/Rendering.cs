@@ -3,12 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class Renderer : Component
-	{
-		[field: SerializeField] public bool enabled { get; set; } = true;
-	}
-
-	public class SpriteRenderer : Renderer
+	public class SpriteRenderer : Component
 	{
 		[field: SerializeField] public Sprite sprite { get; set; }
 		[field: SerializeField] public Vector2 size { get; set; } = Vector2.one;
@@ -19,15 +14,12 @@ namespace UnityEngine
 	{
 		public Rect rect { get; private set; }
 
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite { rect = rect };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { rect = rect };
 	}
 
 	public class Texture2D : Object
 	{
-		public int width { get; }
-		public int height { get; }
-
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public class Material : Object
@@ -42,7 +34,7 @@ namespace UnityEngine
 		[field: SerializeField] public bool interactable { get; set; } = true;
 	}
 
-	public enum ParticleSystemStopAction { None, Disable, Destroy, Callback }
+	public enum ParticleSystemStopAction { None, Destroy = 2 }
 
 	/// <summary>Plays for `duration` seconds of scaled time (also on activation, as play-on-awake), then applies its stop action.</summary>
 	public class ParticleSystem : Component
@@ -50,9 +42,7 @@ namespace UnityEngine
 		public float duration = 1f;
 		[SerializeField] ParticleSystemStopAction stopAction;
 		double endTime;
-		bool playing;
 
-		public bool isPlaying => playing;
 		public MainModule main => new MainModule(this);
 
 		public struct MainModule
@@ -64,27 +54,22 @@ namespace UnityEngine
 
 		public void Play()
 		{
-			playing = true;
 			endTime = Time.Now + duration;
 			if (!Engine.particles.Contains(this)) Engine.particles.Add(this);
 		}
 
-		public void Stop() { playing = false; }
-
 		internal override void OnActivate() { Play(); }
-		internal override void OnDeactivate() { playing = false; }
+		internal override void OnDeactivate() { Engine.particles.Remove(this); }
 
+		/// <summary>Destroyed systems are already gone: Engine.Compact drops them after every destroy.</summary>
 		internal static void Tick()
 		{
 			foreach (ParticleSystem p in Engine.particles.ToArray())
-			{
-				if (p.destroyed || !p.playing) { Engine.particles.Remove(p); continue; }
-				if (Time.Now + 1e-9 < p.endTime) continue;
-				p.playing = false;
-				Engine.particles.Remove(p);
-				if (p.stopAction == ParticleSystemStopAction.Destroy) Destroy(p.gameObject);
-				else if (p.stopAction == ParticleSystemStopAction.Disable) p.gameObject.SetActive(false);
-			}
+				if (Time.Now + 1e-9 >= p.endTime)
+				{
+					Engine.particles.Remove(p);
+					if (p.stopAction == ParticleSystemStopAction.Destroy) Destroy(p.gameObject);
+				}
 		}
 	}
 
@@ -115,16 +100,10 @@ namespace UnityEngine
 		public bool isPlaying => (playing && clip != null && (loop || Time.unscaledTimeValue < startTime + clip.length)) || Time.unscaledTimeValue < oneShotEnd;
 
 		public void Play() { playing = true; startTime = Time.unscaledTimeValue; }
-		public void Stop() { playing = false; oneShotEnd = 0; }
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { oneShotEnd = Time.unscaledTimeValue + clip.length; }
+		public void PlayOneShot(AudioClip clip) { oneShotEnd = Time.unscaledTimeValue + clip.length; }
 	}
 
-	public class TextAsset : Object
-	{
-		public string text { get; }
-
-		public TextAsset(string text) { this.text = text; }
-	}
+	public class TextAsset : Object { }
 
 	public class ScriptableObject : Object
 	{

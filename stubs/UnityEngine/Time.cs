@@ -7,24 +7,19 @@ namespace UnityEngine
 		internal static double scaledTime, fixedTimeValue, unscaledTimeValue;
 		internal static float frameDelta;
 		internal static bool inFixedStep;
-		static int frames;
 
 		/// <summary>The current scaled time in double precision (fixed time inside a fixed step).</summary>
 		internal static double Now => inFixedStep ? fixedTimeValue : scaledTime;
 
 		public static float time => (float)Now;
 		public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime => 0.02f;
 		public static float fixedTime => (float)fixedTimeValue;
-		public static float unscaledDeltaTime => (float)FrameSeconds;
-		public static float unscaledTime => (float)unscaledTimeValue;
 		public static float realtimeSinceStartup => (float)unscaledTimeValue;
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount => frames;
 
 		internal static void Advance()
 		{
-			frames++;
 			unscaledTimeValue += FrameSeconds;
 			frameDelta = (float)(FrameSeconds * timeScale);
 			scaledTime += FrameSeconds * timeScale;
@@ -33,8 +28,8 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			scaledTime = fixedTimeValue = unscaledTimeValue = 0;
-			frameDelta = 0; frames = 0; inFixedStep = false;
-			timeScale = 1f; fixedDeltaTime = 0.02f;
+			frameDelta = 0; inFixedStep = false;
+			timeScale = 1f;
 		}
 	}
 }

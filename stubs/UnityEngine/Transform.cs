@@ -14,20 +14,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 		public Transform root => parentTransform == null ? this : parentTransform.root;
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
-
-		/// <summary>A direct child by name, or a path of names ("a/b").</summary>
-		public Transform Find(string n)
-		{
-			Transform t = this;
-			foreach (string part in n.Split('/'))
-			{
-				t = t.children.Find(c => c.name == part);
-				if (t == null) return null;
-			}
-			return t;
-		}
 
 		public Vector3 position
 		{
@@ -41,7 +27,7 @@ namespace UnityEngine
 			set { localRotation = parentTransform == null ? value : Quaternion.Mul(Quaternion.Inverse(parentTransform.rotation), value); }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 		public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
 		public void Rotate(Vector3 eulers) { localRotation = Quaternion.Mul(localRotation, Quaternion.Euler(eulers)); }
@@ -58,7 +44,6 @@ namespace UnityEngine
 			return Vector3.Unscale(Quaternion.Rotate(Quaternion.Inverse(localRotation), w - localPosition), localScale);
 		}
 
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if ((object)p == parentTransform) return;

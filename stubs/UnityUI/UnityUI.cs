@@ -1,5 +1,4 @@
 // Stand-in for Unity UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems) and TextMesh Pro (TMPro): plain components holding their values.
-using System;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -11,8 +10,6 @@ namespace UnityEngine.Events
 	{
 		UnityAction calls;
 		public void AddListener(UnityAction call) { calls += call; }
-		public void RemoveListener(UnityAction call) { calls -= call; }
-		public void RemoveAllListeners() { calls = null; }
 		public void Invoke() { if (calls != null) calls(); }
 	}
 }
@@ -31,28 +28,18 @@ namespace UnityEngine.UI
 
 	public class Button : MonoBehaviour
 	{
-		public class ButtonClickedEvent : UnityEvent { }
-
-		// Listeners are added at run time, so a copy made by Instantiate starts with none.
-		[NonSerialized] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+		// Listeners are added at run time, so a copy made by Instantiate starts with none (the backing field is not serialized).
+		public UnityEvent onClick { get; } = new UnityEvent();
 		public bool interactable = true;
 	}
 }
 
 namespace UnityEngine.EventSystems
 {
-	public class EventSystem : MonoBehaviour { }
+	public class PointerEventData { }
 
-	public class PointerEventData
-	{
-		public Vector2 position;
-		public PointerEventData(EventSystem eventSystem = null) { }
-	}
-
-	public interface IEventSystemHandler { }
-	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+	public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+	public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
 }
 
 namespace TMPro
