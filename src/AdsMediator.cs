@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Ad network adapter; AdsManager only listens to its success and failure events to resume play.
+/// Ad network adapter; AdsManager asks it to show ads and listens to its success and failure
+/// events to resume play.
 /// </summary>
 public abstract class AdsMediator : MonoBehaviour 
 {

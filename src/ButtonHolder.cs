@@ -10,8 +10,6 @@ public class ButtonHolder : MonoBehaviour
     public UIButton facebookButton;
     public UIButton weiboButton;
 
-    public string weiboLink = "";
-
     void Awake()
     {
         // Back to the home screen the way the launch gets there.
@@ -19,18 +17,6 @@ public class ButtonHolder : MonoBehaviour
             GameController.Instance.ui.Block();
             Messenger.Broadcast("DoReset");
             Messenger.Broadcast("DoStartHome");
-        };
-
-        restoreButton.OnButtonClicked = () => {
-            GameController.Instance.purchaseManager.RestorePurchases();
-        };
-
-        facebookButton.OnButtonClicked = () => {
-            GameController.Instance.socialManager.OpenFaceBook();
-        };
-
-        weiboButton.OnButtonClicked = () => {
-            Application.OpenURL(weiboLink);
         };
     }
 

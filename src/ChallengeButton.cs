@@ -1,3 +1,14 @@
+/// <summary>
+/// A way to the challenge list: it works only once a run has reached level 5; before that a tap
+/// beeps.
+/// </summary>
 public class ChallengeButton : UIButton
 {
+    protected override void Click()
+    {
+        if ((bool)GameController.Instance.Data.challengeUnlocked)
+            base.Click();
+        else
+            GameController.Instance.soundManager.PlaySound("Beep");
+    }
 }

@@ -45,7 +45,6 @@ public class GameController : GameControllerBase
 	int score;
 	int earnedCoin;
 	float startTime;
-	SkinData currentSkinData;
 
 	protected override void Initialize()
 	{
@@ -118,17 +117,16 @@ public class GameController : GameControllerBase
 	}
 
 	/// <summary>
-	/// The chosen skin, kept in memory; until one is chosen, the first skin of the first tier.
+	/// The chosen skin, kept with the player data; until one is chosen, the default skin.
 	/// </summary>
 	public SkinData CurrentSkinData
 	{
-		get
+		get { return GetSkinData(Data.currentSkin); }
+		set
 		{
-			if (currentSkinData == null)
-				currentSkinData = GetSkinData(Data.unlockedSkins[0].ids[0]) ?? skinDatas[0];
-			return currentSkinData;
+			Data.currentSkin = value.id;
+			dataManager.SavePlayerData();
 		}
-		set { currentSkinData = value; }
 	}
 
 	public SkinTier CurrentSkinTier
@@ -217,18 +215,11 @@ public class GameController : GameControllerBase
 	}
 
 	/// <summary>
-	/// The unlocked skins of a tier, in the order they were unlocked; empty slots are skipped.
+	/// The unlocked skins of a tier, slot by slot as saved; an empty slot is null.
 	/// </summary>
 	public SkinData[] GetSkinDatasByTier(SkinTier tier)
 	{
-		List<SkinData> result = new List<SkinData>();
-		foreach (string id in Data.unlockedSkins[(int)tier].ids)
-		{
-			SkinData skinData = GetSkinData(id);
-			if (skinData != null)
-				result.Add(skinData);
-		}
-		return result.ToArray();
+		return Data.unlockedSkins[(int)tier].ids.ConvertAll(GetSkinData).ToArray();
 	}
 
 	public SkinData[] GetLockedSkinDatas()

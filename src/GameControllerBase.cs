@@ -244,6 +244,7 @@ public class GameControllerBase : MonoBehaviour
 		if ( GUILayout.Button ( Language.ToString() ) ) {
 
 			Language = GameTextUtils.GetNextLanguage ();
+			dataManager.Data.hasLanguageChanged = true;
 
 		}
 			
@@ -292,6 +293,7 @@ public class GameControllerBase : MonoBehaviour
 		if (Input.GetKeyDown(KeyCode.L))
 		{
 			Language = GameTextUtils.GetNextLanguage();
+			dataManager.Data.hasLanguageChanged = true;
 		}
 
 		// Debug activate

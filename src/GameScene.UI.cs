@@ -169,7 +169,6 @@ public static partial class GameScene
 		holder.restoreButton = UIButton<UIButton>("restoreButton", holder.transform);
 		holder.facebookButton = UIButton<UIButton>("facebookButton", holder.transform);
 		holder.weiboButton = UIButton<UIButton>("weiboButton", holder.transform);
-		holder.weiboLink = "https://weibo.com/example";
 		result.buttonHolder = holder;
 
 		result.snakeDisplayer = Node<SnakeDisplayer>("snakeDisplayer", t);

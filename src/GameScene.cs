@@ -77,7 +77,7 @@ public static partial class GameScene
 		gc.qualityManager.qualityDatas = new QualityDataBase[qualities.Length];
 		for (int i = 0; i < qualities.Length; i++)
 		{
-			gc.qualityManager.qualityDatas[i] = ScriptableObject.CreateInstance<QualityDataBase>();
+			gc.qualityManager.qualityDatas[i] = ScriptableObject.CreateInstance<QualityData>();
 			gc.qualityManager.qualityDatas[i].quality = qualities[i];
 		}
 

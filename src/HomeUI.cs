@@ -21,12 +21,8 @@ public class HomeUI : UIComponent
             Messenger.Broadcast("OnShopClicked");
         };
 
-        // The challenge list opens only once a run has reached level 5; before that the tap beeps.
         challengeButton.OnButtonClicked = () => {
-            if ((bool)GameController.Instance.Data.challengeUnlocked)
-                GameController.Instance.ui.challengeUI.Show();
-            else
-                GameController.Instance.soundManager.PlaySound("Beep");
+            GameController.Instance.ui.challengeUI.Show();
         };
 
         infoButton.OnButtonClicked = () => {

@@ -137,7 +137,7 @@ public class OnGameLaunched : MonoBehaviour
                     }
 
                     GameController.Instance.ui.shopUI.shopCategoryHolder.GetShopCategory(category).UnlockSkin(skinData);
-                    GameController.Instance.Data.unlockedSkins[((int)SkinType.Color)].Add(skinData.id);
+                    GameController.Instance.Data.unlockedSkins[category].Add(skinData.id);
                     GameController.Instance.dataManager.SavePlayerData();
                     GameController.Instance.ui.DisBlock();
                 };

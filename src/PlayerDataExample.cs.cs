@@ -20,6 +20,8 @@ public class PlayerDataExample : PlayerDataBase
 
     [Header("Skin")]
     public int unlockedSkin;
+    // The id of the skin chosen in the shop.
+    public string currentSkin = "tier1_01";
     // One list per SkinTier. Tier 0 starts with the default skin; slots 1 and 2 are kept for the
     // Facebook and Instagram skins.
     public List<UnlockedSkins> unlockedSkins = new List<UnlockedSkins>

@@ -30,7 +30,7 @@ public class ShopCategory : MonoBehaviour
         {
             SkinItem skinItem = Instantiate(skinItemPrefab).GetComponent<SkinItem>();
             // Slots beyond the tier's skin count stay locked until UnlockSkin fills them.
-            if (i < skinDatas.Length)
+            if (i < skinDatas.Length && skinDatas[i] != null)
                 skinItem.Unlock(skinDatas[i]);
             skinItem.transform.SetParent(holder, false);
             skinItem.GetComponent<RectTransform>().anchoredPosition = new Vector2(posX, posY);
@@ -52,7 +52,7 @@ public class ShopCategory : MonoBehaviour
         {
             bool allUnlocked = true;
             foreach (var skinItem in skinItems)
-                if (skinItem.Locked)
+                if (IsFree(skinItem))
                     allUnlocked = false;
 
             return allUnlocked;
@@ -60,18 +60,27 @@ public class ShopCategory : MonoBehaviour
     }
 
     /// <summary>
-    /// Fills the first locked slot; if none is locked nothing happens, and a duplicate skinData is
+    /// Fills the first free slot; if none is free nothing happens, and a duplicate skinData is
     /// not checked for.
     /// </summary>
     public void UnlockSkin(SkinData skinData)
     {
         foreach (var skinItem in skinItems)
         {
-            if (skinItem.Locked)
+            if (IsFree(skinItem))
             {
                 skinItem.Unlock(skinData);
                 break;
             }
         }
+    }
+
+    /// <summary>
+    /// A locked slot that a bought or rewarded skin may take: slots 1 and 2 of the first tier are
+    /// kept for the Facebook and Instagram skins.
+    /// </summary>
+    bool IsFree(SkinItem skinItem)
+    {
+        return skinItem.Locked && (tier != SkinTier.Tier1 || skinItems.IndexOf(skinItem) > 2);
     }
 }

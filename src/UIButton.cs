@@ -13,15 +13,18 @@ public class UIButton : MonoBehaviour
 
     void Awake()
     {
-        button.onClick.AddListener(delegate {
-            if (!Enabled)
-                return;
-            transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-            transform.DOScale(1, 0.2f).SetEase(Ease.OutSine);
-            GameController.Instance.soundManager.PlaySound("Click");
-            if (OnButtonClicked != null)
-                OnButtonClicked();
-        });
+        button.onClick.AddListener(Click);
+    }
+
+    protected virtual void Click()
+    {
+        if (!Enabled)
+            return;
+        transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+        transform.DOScale(1, 0.2f).SetEase(Ease.OutSine);
+        GameController.Instance.soundManager.PlaySound("Click");
+        if (OnButtonClicked != null)
+            OnButtonClicked();
     }
 
     public bool Enabled

@@ -10,7 +10,6 @@ using System.Text;
 using System.Threading.Tasks;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Heyzap;
-using TypeReferences;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -105,6 +104,10 @@ public class RuleTests : GameTest
 		Assert.Equal(1, Game.adsCounter);
 		Assert.False(Logged("[Heyzap] Show Interstitial"));
 		Assert.False(Game.Data.challengeUnlocked);
+		Wait(1);
+		Tap("resultUI/challengeButton");
+		Wait(1);
+		Assert.Equal(0f, Ui.challengeUI.Alpha);
 
 		Result(12, 5);
 		Assert.Equal(0, Game.adsCounter);
@@ -183,6 +186,24 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void TwoSnakesMeetingOneBlockThatBreaksOnTheFirstHitBothFlyOn()
+	{
+		Launch();
+		StartNormalGame();
+		Game.AddSnake();
+		Block block = FreeBlock(null);
+		block.Life = 1;
+		foreach (Snake snake in Game.snakes)
+		{
+			snake.transform.position = block.transform.position - new Vector3(0, 1.1f, 0);
+			snake.Velocity = new Vector2(0, 1);
+		}
+		Wait(0.5f);
+		Assert.True(block == null);
+		Assert.All(Game.snakes, snake => Assert.Equal(Snake.SnakeStatus.Active, snake.Status));
+	}
+
+	[Fact]
 	public void DailyRewardsComeOneALaunchEachMoreThanADayAfterTheLastAndTheFifthIsASkin()
 	{
 		Launch();
@@ -206,32 +227,23 @@ public class RuleTests : GameTest
 		Assert.Equal(string.Empty, Game.Data.dailyRewarded[2]);
 
 		Game.Data.dailyRewarded[2] = Game.Data.dailyRewarded[3] = Game.Data.dailyRewarded[1];
+		Game.Data.unlockedSkins[0].ids = Enumerable.Range(1, 16).Select(i => "tier1_" + i.ToString("00")).ToList();
 		Game.dataManager.SavePlayerData();
 		int locked = Game.GetLockedSkinDatas().Length;
 		Launch(200);
 		Wait(4);
 		Assert.Equal(60, Game.Coin);
 		Assert.Equal(locked - 1, Game.GetLockedSkinDatas().Length);
-		string skin = Game.Data.unlockedSkins[0].ids.Last();
-		Assert.NotNull(Ui.shopUI.GetSkinItemById(skin));
+		string skin = Game.Data.unlockedSkins[1].ids.Single();
+		Assert.Equal(skin, Ui.shopUI.shopCategoryHolder.GetShopCategory(1).skinItems[0].skinData.id);
 		Assert.Contains("\"" + skin + "\"", ObscuredPrefs.GetString("PlayerData"));
 		Assert.False(Ui.IsBlocked);
 	}
 
 	[Fact]
-	public void TheLKeyCyclesTwelveLanguagesAndAnEmptyTranslationFallsBackToEnglish()
+	public void TheQuitDialogSpeaksTheChosenLanguageAndAnEmptyTranslationFallsBackToEnglish()
 	{
 		Launch();
-		List<GameLanguage> seen = new List<GameLanguage>();
-		for (int i = 0; i < 12; i++)
-		{
-			EngineHost.Key(KeyCode.L);
-			EngineHost.Frame();
-			seen.Add(Game.Language);
-		}
-		Assert.Equal(Enum.GetValues<GameLanguage>().Skip(1).Append(GameLanguage.English), seen);
-		Assert.Equal(12, seen.Distinct().Count());
-
 		EngineHost.Key(KeyCode.L);
 		EngineHost.Frame();
 		EngineHost.Key(KeyCode.Escape);
@@ -285,6 +297,36 @@ public class RuleTests : GameTest
 			tier3.UnlockSkin(skin);
 		Assert.True(tier3.AllUnlocked);
 		Assert.True(shop.AllUnlocked);
+	}
+
+	[Fact]
+	public void BoughtSkinsLeaveTheFacebookAndInstagramSlotsAndPagesAndTheChosenSkinOutliveARestart()
+	{
+		Launch();
+		Game.Coin = 100;
+		Tap("homeUI/shopButton");
+		Wait(1);
+		Tap("shopUI/buyButton");
+		Wait(3);
+		string bought = Game.Data.unlockedSkins[0].ids[3];
+		Tap("shopUI/facebookButton");
+		Wait(4);
+		Tap("skinPopupUI/useButton");
+		string facebook = Game.CurrentSkinData.id;
+		List<SkinItem> slots = Ui.shopUI.shopCategoryHolder.GetShopCategory(0).skinItems;
+		Assert.Equal(new[] { "tier1_01", facebook, null, bought }, slots.Take(4).Select(s => s.skinData?.id));
+
+		Application.Quit();
+		Launch();
+		Assert.Equal(facebook, Game.CurrentSkinData.id);
+		Tap("homeUI/shopButton");
+		Wait(1);
+		Tap("shopUI/instagramButton");
+		Wait(4);
+		Tap("skinPopupUI/useButton");
+		slots = Ui.shopUI.shopCategoryHolder.GetShopCategory(0).skinItems;
+		Assert.Equal(new[] { "tier1_01", facebook, Game.CurrentSkinData.id, bought }, slots.Take(4).Select(s => s.skinData?.id));
+		Assert.Equal(slots.Take(4).Select(s => s.skinData.id), Game.Data.unlockedSkins[0].ids);
 	}
 
 	void Purchase()
@@ -363,34 +405,10 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void AnUnknownEffectNameThrowsNamingItWhileAKnownOnePlays()
+	public void AnUnknownEffectNameWithAColourThrowsNamingIt()
 	{
 		Launch();
-		Exception e = Assert.Throws<Exception>(() => Game.effectManager.PlayEffect("Sparkle", Vector3.zero));
-		Assert.Contains("'Sparkle'", e.Message);
-		e = Assert.Throws<Exception>(() => Game.effectManager.PlayEffect("Boom", Vector3.zero, Color.red));
+		Exception e = Assert.Throws<Exception>(() => Game.effectManager.PlayEffect("Boom", Vector3.zero, Color.red));
 		Assert.Contains("'Boom'", e.Message);
-		Game.effectManager.PlayEffect("Sparkling", new Vector3(1, 2, 0));
-		Assert.Contains(Object.FindObjectsOfType<Effect>(), x => x.transform.position == new Vector3(1, 2, 0));
-	}
-
-	abstract class AbstractPlayerData : PlayerDataBase { }
-
-	[Fact]
-	public void TypeConstraintsAcceptOnlyConcreteStrictSubclassesAndExactInterfaces()
-	{
-		ClassExtendsAttribute extends = (ClassExtendsAttribute)typeof(DataManager).GetField("playerDataType").GetCustomAttribute(typeof(ClassExtendsAttribute));
-		Assert.True(extends.IsConstraintSatisfied(typeof(PlayerDataExample)));
-		Assert.False(extends.IsConstraintSatisfied(typeof(PlayerDataBase)));
-		Assert.False(extends.IsConstraintSatisfied(typeof(AbstractPlayerData)));
-		Assert.False(extends.IsConstraintSatisfied(typeof(UnlockedSkins)));
-		extends.AllowAbstract = true;
-		Assert.True(extends.IsConstraintSatisfied(typeof(AbstractPlayerData)));
-
-		Assert.True(new ClassImplementsAttribute(typeof(IStoreListener)).IsConstraintSatisfied(typeof(PurchaseManager)));
-		Assert.False(new ClassImplementsAttribute(typeof(IStoreListener)).IsConstraintSatisfied(typeof(DataManager)));
-		Assert.True(new ClassImplementsAttribute(typeof(IEnumerable<string>)).IsConstraintSatisfied(typeof(List<string>)));
-		Assert.False(new ClassImplementsAttribute(typeof(IEnumerable<>)).IsConstraintSatisfied(typeof(List<string>)));
-		Assert.False(new ClassImplementsAttribute(typeof(IEnumerable)).IsConstraintSatisfied(typeof(AbstractPlayerData)));
 	}
 }

@@ -208,6 +208,7 @@ public class ServiceTests : GameTest
 		finally { EngineHost.OnReset -= korean; }
 		TextMeshProUGUI play = Text("homeUI/playButton/text");
 		Assert.Equal(GameLanguage.Korean, Game.Language);
+		Assert.False((bool)Game.Data.hasLanguageChanged);
 		Assert.Contains("탭하여 시작", play.text);
 		Assert.Equal("NotoSansKR", play.font.name);
 
@@ -229,6 +230,10 @@ public class ServiceTests : GameTest
 			seen.Add(Game.Language);
 		}
 		Assert.Equal(12, seen.Count);
+		Assert.Equal(GameLanguage.ChineseTraditional, Game.Language);
+
+		Application.Quit();
+		Launch();
 		Assert.Equal(GameLanguage.ChineseTraditional, Game.Language);
 	}
 
@@ -283,6 +288,7 @@ public class ServiceTests : GameTest
 		Assert.Contains("Width : 1080", EngineHost.GuiLabels);
 		Gui("Best");
 		Assert.Equal(GameQuality.Low, Game.qualityManager.CurrentQuality);
+		Assert.True(Logged("[QualitySettings] SetQualityLevel 0"));
 		Assert.Contains("Low", EngineHost.GuiLabels);
 
 		Game.Coin = 42;

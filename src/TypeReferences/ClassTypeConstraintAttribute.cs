@@ -7,10 +7,8 @@ namespace TypeReferences
 	/// Base of the attributes that limit which classes a ClassTypeReference field may hold.
 	/// </summary>
 	public abstract class ClassTypeConstraintAttribute : PropertyAttribute {
-		public bool AllowAbstract { get; set; }
-
 		public virtual bool IsConstraintSatisfied(Type type) {
-			return AllowAbstract || !type.IsAbstract;
+			return !type.IsAbstract;
 		}
 	}
 }

@@ -29,9 +29,5 @@ namespace TypeReferences
 		public static implicit operator ClassTypeReference(Type type) {
 			return new ClassTypeReference(type);
 		}
-
-		public override string ToString() {
-			return Type != null ? Type.FullName : "(None)";
-		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (Application, Debug, SystemInfo, Screen): an Android phone of 1080x1920; logs go to standard output.
+// Stand-in for UnityEngine (Application, Debug, SystemInfo, Screen, QualitySettings): an Android phone of 1080x1920; logs go to standard output; screen and quality changes are logged.
 using System;
 using System.IO;
 
@@ -44,6 +44,8 @@ namespace UnityEngine
 		{
 			logMessageReceived = null;
 			targetFrameRate = -1;
+			Screen.width = 1080;
+			Screen.height = 1920;
 		}
 	}
 
@@ -70,7 +72,19 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width => 1080;
-		public static int height => 1920;
+		public static int width { get; internal set; } = 1080;
+		public static int height { get; internal set; } = 1920;
+
+		public static void SetResolution(int width, int height, bool fullscreen)
+		{
+			Screen.width = width;
+			Screen.height = height;
+			Debug.Log("[Screen] SetResolution " + width + "x" + height);
+		}
+	}
+
+	public static class QualitySettings
+	{
+		public static void SetQualityLevel(int index) { Debug.Log("[QualitySettings] SetQualityLevel " + index); }
 	}
 }

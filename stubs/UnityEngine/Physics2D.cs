@@ -116,8 +116,12 @@ namespace UnityEngine
 			}
 			(touching, next) = (next, touching);
 
+			// As in the engine, a contact with an object deactivated earlier in this step (a block just broken) is not delivered.
 			foreach (var e in events)
-				if (!e.target.destroyed && e.target.activeInHierarchy) Engine.SendToObject(e.target, e.msg, e.arg);
+			{
+				GameObject other = e.arg is Collision2D c ? c.gameObject : ((Collider2D)e.arg).gameObject;
+				if (!e.target.destroyed && e.target.activeInHierarchy && other.activeInHierarchy) Engine.SendToObject(e.target, e.msg, e.arg);
+			}
 		}
 
 		/// <summary>Pushes the moving body m out of s along the axis it entered by, reflects its velocity, and queues both collision messages.</summary>
