@@ -39,9 +39,9 @@ public class DelayedCaller : MonoBehaviour
 		dc.callBack = callBack;
 		dc.isLoop = isLoop;
 		dc.dontKill = dontKill;
-		// The delay doubles as the repeat period. Non-looping callers kill themselves on the first
-		// fire.
-		dc.InvokeRepeating("OnTime", time, time);
+		// The delay doubles as the repeat period, kept above the engine's minimum rate when the
+		// delay is zero. Non-looping callers kill themselves on the first fire.
+		dc.InvokeRepeating("OnTime", time, Mathf.Max(time, 0.001f));
 		dc.startedTime = Time.fixedTime;
 		callers.Add(dc, callBack);
 		return dc;

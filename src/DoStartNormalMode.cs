@@ -13,9 +13,7 @@ public class DoStartNormalMode : CoroutineCommand
     protected override IEnumerator Execute()
     {
         Messenger.Broadcast("DoReset");
-        // The progression event is sent before currentMode is set to Normal below, so it carries
-        // whichever mode was active when the command ran.
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, GameController.Instance.currentMode.ToString());
+        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, GameMode.Normal.ToString());
             
         
         // Pending delayed calls from the previous round are cancelled so none of them fire into

@@ -50,6 +50,8 @@ public class EffectManager : MonoBehaviour
             var prefab = effects[effectName];
             var instance = Instantiate(prefab);
             instance.transform.position = position;
+            var main = instance.GetComponent<ParticleSystem>().main;
+            main.startColor = color;
         }
         catch
         {

@@ -48,6 +48,7 @@ public class GameControllerBase : MonoBehaviour
 		// and its loaded data.
 		if ( tempInstances.Length > 1 )
 		{
+			Application.logMessageReceived -= HandleLog;
 			Destroy( this.gameObject );
 			return;
 		}

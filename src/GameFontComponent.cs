@@ -28,6 +28,11 @@ public class GameFontComponent : MonoBehaviour
         SetFont();
     }
 
+    void OnDestroy()
+    {
+        Messenger.RemoveListener("OnLanguageChanged", SetFont);
+    }
+
     void SetFont()
     {
         if (text == null)

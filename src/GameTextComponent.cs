@@ -35,6 +35,11 @@ public class GameTextComponent : MonoBehaviour
 		SetText();
 	}
 
+	void OnDestroy()
+	{
+		Messenger.RemoveListener("OnLanguageChanged", SetText);
+	}
+
     void SetText()
     {
         if (text == null)

@@ -119,8 +119,8 @@ public class OnGameLaunched : MonoBehaviour
                 GameController.Instance.ui.skinPopupUI.Show();
                 GameController.Instance.ui.skinPopupUI.OnRollFinished = delegate (SkinData skinData)
                 {
-                    // If every skin is already owned, the callback returns before DisBlock, so the
-                    // UI stays blocked.
+                    // If every skin is already owned, the callback returns before DisBlock;
+                    // DoStartHome has already freed the UI.
                     if (GameController.Instance.ui.shopUI.AllUnlocked)
                         return;
 
@@ -131,7 +131,7 @@ public class OnGameLaunched : MonoBehaviour
                     {
                         category = 1;
                     }
-                    if (GameController.Instance.ui.shopUI.shopCategoryHolder.GetShopCategory((int)SkinTier.Tier2).AllUnlocked)
+                    if (category == 1 && GameController.Instance.ui.shopUI.shopCategoryHolder.GetShopCategory((int)SkinTier.Tier2).AllUnlocked)
                     {
                         category = 2;
                     }

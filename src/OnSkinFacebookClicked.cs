@@ -21,9 +21,8 @@ public class OnSkinFacebookClicked : MonoBehaviour {
 				// Slot 1 of the tier 0 list is the Facebook skin; the entry is overwritten, not
 				// added.
 				GameController.Instance.Data.unlockedSkins[0].ids[1] = skinData.id;
-				GameController.Instance.dataManager.SavePlayerData();
-				// Set after the save, so this flag is saved only by a later save.
 				GameController.Instance.Data.facebookRewarded = true;
+				GameController.Instance.dataManager.SavePlayerData();
 			};
 			DelayedCaller.DelayedCall(2f, GameController.Instance.ui.DisBlock);
 		});

@@ -22,9 +22,8 @@ public class OnSkinInstagramClicked : MonoBehaviour {
 				// Slot 2 of the tier 0 list is the Instagram skin; the entry is overwritten, not
 				// added.
 				GameController.Instance.Data.unlockedSkins[0].ids[2] = skinData.id;
+				GameController.Instance.Data.instaRewarded = true;
 				GameController.Instance.dataManager.SavePlayerData();
-                // Set after the save, so this flag is saved only by a later save.
-                GameController.Instance.Data.instaRewarded = true;
 			};
 			DelayedCaller.DelayedCall(2f, GameController.Instance.ui.DisBlock);
 		});

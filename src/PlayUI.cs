@@ -12,6 +12,8 @@ public class DragGuide : MonoBehaviour
     public TextMeshProUGUI dragToMove;
     public CanvasGroup canvasGroup;
 
+    Tweener fade;
+
     void Start()
     {
         // Shifts the hand 25 left instantly so the 50-unit relative yoyo swings it between -25 and
@@ -26,13 +28,14 @@ public class DragGuide : MonoBehaviour
 
     public void Hide()
     {
-        // Fades over half a second; Show sets alpha back at once, and nothing here kills a fade
-        // still running.
-        DOTween.To(() => this.Alpha, x => this.Alpha = x, 0, 0.5f).SetEase(Ease.Linear);
+        // Fades over half a second; Show kills a fade still running and sets alpha back at once.
+        fade = DOTween.To(() => this.Alpha, x => this.Alpha = x, 0, 0.5f).SetEase(Ease.Linear);
     }
 
     public void Show()
     {
+        if (fade != null)
+            fade.Kill();
         canvasGroup.alpha = 1f;
     }
     public float Alpha

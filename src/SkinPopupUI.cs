@@ -46,10 +46,10 @@ public class SkinPopupUI : UIComponent
 		// The wait starts at 0.01 s and grows 10% per pick until it passes 0.2 s. That is 32 picks
 		// (1.1^32 ≈ 21) over about 2 s, slowing down like a wheel.
 		float interVal = 0.01f;
-		while(interVal < 0.2f) {
+		// With no locked skin left nothing is picked, and the roll ends with no skin.
+		while(interVal < 0.2f && lockedSkins.Length > 0) {
 			yield return new WaitForSeconds(interVal);
-			// Needs at least one locked skin. Picks may repeat, and the last pick is the one
-			// unlocked.
+			// Picks may repeat, and the last pick is the one unlocked.
 			skinData = lockedSkins[Random.Range(0, lockedSkins.Length)];
 			Sprite s = skinData.largeSprite;
 			icon.sprite = s;

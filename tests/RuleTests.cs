@@ -34,13 +34,15 @@ public class RuleTests : GameTest
 	{
 		Launch();
 		object a = new object(), b = new object();
-		int aFired = 0, aKept = 0, bFired = 0, loops = 0, kept = 0, killed = 0, pendingAtBroadcast = -1;
+		int aFired = 0, aKept = 0, bFired = 0, zero = 0, loops = 0, kept = 0, killed = 0, pendingAtBroadcast = -1;
 		DelayedCaller.DelayedCall(a, 0.5f, () => aFired++);
 		DelayedCaller.DelayedCall(a, 0.5f, () => aKept++, false, true);
 		DelayedCaller.DelayedCall(b, 0.5f, () => bFired++);
 		DelayedCaller loop = DelayedCaller.DelayedCall(b, 0.25f, () => loops++, true);
+		DelayedCaller.DelayedCall(b, 0f, () => zero++);
 		DelayedCaller.KillOf(a);
 		Wait(1.1f);
+		Assert.Equal(1, zero);
 		Assert.Equal(0, aFired);
 		Assert.Equal(1, aKept);
 		Assert.Equal(1, bFired);
@@ -238,6 +240,26 @@ public class RuleTests : GameTest
 		Assert.Equal(skin, Ui.shopUI.shopCategoryHolder.GetShopCategory(1).skinItems[0].skinData.id);
 		Assert.Contains("\"" + skin + "\"", ObscuredPrefs.GetString("PlayerData"));
 		Assert.False(Ui.IsBlocked);
+
+		// A full second page leaves the skin to the first page's free slot.
+		List<string> Skins(int tier, params int[] numbers) => numbers.Select(i => i == 0 ? "" : "tier" + tier + "_" + i.ToString("00")).ToList();
+		int[] all = Enumerable.Range(1, 16).ToArray();
+		FifthRewardAgain(300, Skins(1, 1, 0, 0), Skins(2, all), Skins(3));
+		Assert.Equal(4, Game.Data.unlockedSkins[0].ids.Count);
+
+		// With every skin owned the roll ends with nothing picked, and the popup can be closed.
+		FifthRewardAgain(400, Skins(1, all), Skins(2, all), Skins(3, all));
+		Assert.Equal(Vector3.one, Ui.skinPopupUI.closeButton.transform.localScale);
+	}
+
+	void FifthRewardAgain(double hoursLater, params List<string>[] pages)
+	{
+		Game.Data.dailyRewarded[4] = string.Empty;
+		for (int tier = 0; tier < 3; tier++)
+			Game.Data.unlockedSkins[tier].ids = pages[tier];
+		Game.dataManager.SavePlayerData();
+		Launch(hoursLater);
+		Wait(4);
 	}
 
 	[Fact]
@@ -405,9 +427,11 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void AnUnknownEffectNameWithAColourThrowsNamingIt()
+	public void AnEffectWithAColourTakesItAndAnUnknownNameThrowsNamingIt()
 	{
 		Launch();
+		Game.effectManager.PlayEffect("Destroy", Vector3.zero, Color.red);
+		Assert.Contains(Object.FindObjectsOfType<ParticleSystem>(), effect => effect.main.startColor == Color.red);
 		Exception e = Assert.Throws<Exception>(() => Game.effectManager.PlayEffect("Boom", Vector3.zero, Color.red));
 		Assert.Contains("'Boom'", e.Message);
 	}

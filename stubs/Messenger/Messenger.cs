@@ -36,6 +36,12 @@ public static class Messenger
 	public static void AddListener<T, U>(string eventType, Callback<T, U> handler) { Add(eventType, handler); }
 	public static void AddListener<T, U, V, X>(string eventType, Callback<T, U, V, X> handler) { Add(eventType, handler); }
 
+	public static void RemoveListener(string eventType, Callback handler)
+	{
+		Delegate d;
+		if (eventTable.TryGetValue(eventType, out d)) eventTable[eventType] = Delegate.Remove(d, handler);
+	}
+
 	public static void Broadcast(string eventType) { Get<Callback>(eventType)?.Invoke(); }
 	public static void Broadcast<T>(string eventType, T arg1) { Get<Callback<T>>(eventType)?.Invoke(arg1); }
 	public static void Broadcast<T, U>(string eventType, T arg1, U arg2) { Get<Callback<T, U>>(eventType)?.Invoke(arg1, arg2); }

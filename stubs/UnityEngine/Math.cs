@@ -156,6 +156,7 @@ namespace UnityEngine
 		public static float Abs(float f) => Math.Abs(f);
 		public static int Min(int a, int b) => a < b ? a : b;
 		public static int Max(int a, int b) => a > b ? a : b;
+		public static float Max(float a, float b) => a > b ? a : b;
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
 		public static float Floor(float f) => (float)Math.Floor(f);

@@ -13,7 +13,11 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		{
+			if (repeatRate <= 0.00001f) throw new System.ArgumentException("Invoke repeat rate has to be larger than 0.00001F");
+			Engine.AddInvoke(this, methodName, time, repeatRate);
+		}
 		public void CancelInvoke() { Engine.CancelInvokes(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
 

@@ -41,6 +41,7 @@ namespace UnityEngine
 	{
 		public float duration = 1f;
 		[SerializeField] ParticleSystemStopAction stopAction;
+		[SerializeField] Color startColor = Color.white;
 		double endTime;
 
 		public MainModule main => new MainModule(this);
@@ -50,6 +51,7 @@ namespace UnityEngine
 			readonly ParticleSystem system;
 			internal MainModule(ParticleSystem system) { this.system = system; }
 			public ParticleSystemStopAction stopAction { get { return system.stopAction; } set { system.stopAction = value; } }
+			public Color startColor { get { return system.startColor; } set { system.startColor = value; } }
 		}
 
 		public void Play()
