@@ -256,8 +256,7 @@ namespace UnityEngine
 			foreach (InvokeEntry e in invokes.ToArray())
 			{
 				if (e.cancelled || e.owner.destroyed || Time.Now + 1e-9 < e.due) continue;
-				if (e.rate > 0) e.due += e.rate;
-				else { e.cancelled = true; invokes.Remove(e); }
+				e.due += e.rate;
 				Type t = e.owner.GetType();
 				if (!invokeCache.TryGetValue((t, e.method), out MethodInfo mi)) invokeCache[(t, e.method)] = mi = FindMethod(t, e.method, 0);
 				if (mi == null) Debug.LogError("Trying to Invoke method: " + t.Name + "." + e.method + " couldn't be called.");
