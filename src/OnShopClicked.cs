@@ -1,6 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
-using TORVONO;
+using KHD;
 
 public class OnShopClicked : MonoBehaviour {
 

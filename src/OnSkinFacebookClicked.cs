@@ -1,5 +1,5 @@
 using UnityEngine;
-using TORVONO;
+using KHD;
 
 public class OnSkinFacebookClicked : MonoBehaviour {
 

@@ -1,4 +1,4 @@
-// Stand-in for small plugins: BetterStreamingAssets, PermissionGranter, the namespace TORVONO (OnQuickItemClicked reaches Flurry through it), and the unused namespaces TapticPlugin and SimpleJSON.
+// Stand-in for small plugins: BetterStreamingAssets, PermissionGranter, and the unused namespaces TapticPlugin and SimpleJSON.
 using UnityEngine;
 
 public static class BetterStreamingAssets
@@ -18,8 +18,3 @@ namespace PermissionGranter
 
 namespace TapticPlugin { internal static class _ { } }
 namespace SimpleJSON { internal static class _ { } }
-namespace TORVONO
-{
-	/// <summary>OnQuickItemClicked names FlurryAnalytics with only `using TORVONO;`.</summary>
-	public class FlurryAnalytics : KHD.FlurryAnalytics { }
-}
