@@ -159,7 +159,7 @@ public class Bar : MonoBehaviour {
 			Snake snake = collision.GetComponent<Snake>();
 			// The snake bounces away from a point below the bar's centre, so hits near an end
 			// angle out further.
-			snake.Velocity = (Vector2)(snake.transform.position - (transform.position + new Vector3(0, -Size * 0.5f, 0)));
+			snake.Velocity = snake.transform.position - (transform.position + new Vector3(0, -Size * 0.5f, 0));
 			GameController.Instance.soundManager.PlaySound("Bounce");
 			// A zero-duration tween drops the bar 0.2 at once, then the second tween brings it
 			// back up over 0.15s.

@@ -6,7 +6,7 @@ public class ChallengeButton : UIButton
 {
     protected override void Click()
     {
-        if ((bool)GameController.Instance.Data.challengeUnlocked)
+        if (GameController.Instance.Data.challengeUnlocked)
             base.Click();
         else
             GameController.Instance.soundManager.PlaySound("Beep");

@@ -1,4 +1,3 @@
-using CodeStage.AntiCheat.ObscuredTypes;
 using GameAnalyticsSDK;
 using UnityEngine;
 
@@ -72,9 +71,9 @@ public class DoShowResult : MonoBehaviour
 
         // Sets rateShowed once score is at least 50 after five or more plays; nothing here clears
         // it again.
-        if (GameController.Instance.Score >= 50 && (int)GameController.Instance.Data.playCount >= 5 && GameController.Instance.adsCounter != 2 && !(bool)GameController.Instance.Data.rateShowed)
+        if (GameController.Instance.Score >= 50 && GameController.Instance.Data.playCount >= 5 && GameController.Instance.adsCounter != 2 && !GameController.Instance.Data.rateShowed)
         {
-            GameController.Instance.Data.rateShowed = (ObscuredBool)true;
+            GameController.Instance.Data.rateShowed = true;
         }
 
         GameController.Instance.ui.playUI.Hide();
@@ -83,9 +82,9 @@ public class DoShowResult : MonoBehaviour
         // Only Normal mode updates bestScore.
         if (GameController.Instance.currentMode == GameMode.Normal)
         {
-            if (GameController.Instance.Score > (int)GameController.Instance.Data.bestScore)
+            if (GameController.Instance.Score > GameController.Instance.Data.bestScore)
             {
-                GameController.Instance.Data.bestScore = (ObscuredInt)GameController.Instance.Score;
+                GameController.Instance.Data.bestScore = GameController.Instance.Score;
                 GameController.Instance.ui.resultUI.ShowNormalResult(true);
             }
             else
@@ -119,9 +118,9 @@ public class DoShowResult : MonoBehaviour
         }
 
         // Unlocks challenge mode after reaching level 5 in either mode, only once.
-        if (GameController.Instance.lastLevel >= 5 && !(bool)GameController.Instance.Data.challengeUnlocked)
+        if (GameController.Instance.lastLevel >= 5 && !GameController.Instance.Data.challengeUnlocked)
         {
-            GameController.Instance.Data.challengeUnlocked = (ObscuredBool)true;
+            GameController.Instance.Data.challengeUnlocked = true;
             GameController.Instance.ui.challengeUnlockUI.Show();
         }
 

@@ -59,7 +59,7 @@ public class OnGameLaunched : MonoBehaviour
         // shown per launch.
         if (playerData.dailyRewarded[1] == string.Empty && playerData.dailyRewarded[0] != string.Empty)
         {
-            TimeSpan difference1 = (UnbiasedTime.Instance.Now() - Utilities.ToDateTime(playerData.dailyRewarded[0].ToString()));
+            TimeSpan difference1 = (UnbiasedTime.Instance.Now() - Utilities.ToDateTime(playerData.dailyRewarded[0]));
             if (difference1.TotalHours > 24)
             {
                 ShowReward(1);
@@ -68,7 +68,7 @@ public class OnGameLaunched : MonoBehaviour
 
         if (playerData.dailyRewarded[2] == string.Empty && playerData.dailyRewarded[1] != string.Empty)
         {
-            TimeSpan difference2 = (UnbiasedTime.Instance.Now() - Utilities.ToDateTime(playerData.dailyRewarded[1].ToString()));
+            TimeSpan difference2 = (UnbiasedTime.Instance.Now() - Utilities.ToDateTime(playerData.dailyRewarded[1]));
             if (difference2.TotalHours > 24)
             {
                 ShowReward(2);
@@ -77,7 +77,7 @@ public class OnGameLaunched : MonoBehaviour
 
         if (playerData.dailyRewarded[3] == string.Empty && playerData.dailyRewarded[2] != string.Empty)
         {
-            TimeSpan difference3 = (UnbiasedTime.Instance.Now() - Utilities.ToDateTime(playerData.dailyRewarded[2].ToString()));
+            TimeSpan difference3 = (UnbiasedTime.Instance.Now() - Utilities.ToDateTime(playerData.dailyRewarded[2]));
             if (difference3.TotalHours > 24)
             {
                 ShowReward(3);
@@ -86,7 +86,7 @@ public class OnGameLaunched : MonoBehaviour
 
         if (playerData.dailyRewarded[4] == string.Empty && playerData.dailyRewarded[3] != string.Empty)
         {
-            TimeSpan difference4 = (UnbiasedTime.Instance.Now() - Utilities.ToDateTime(playerData.dailyRewarded[3].ToString()));
+            TimeSpan difference4 = (UnbiasedTime.Instance.Now() - Utilities.ToDateTime(playerData.dailyRewarded[3]));
             if (difference4.TotalHours > 24)
             {
                 ShowReward(4);

@@ -14,7 +14,7 @@ public class OnSkinUnlocked : MonoBehaviour {
 		GameController.Instance.ui.shopUI.shopCategoryHolder.CurrentShopCategory.UnlockSkin(skinData);
 		GameController.Instance.ui.shopUI.Setup();
 		// The tier enum value is used as the index into unlockedSkins.
-		GameController.Instance.Data.unlockedSkins[(int)(tier)].Add(skinData.id);
+		GameController.Instance.Data.unlockedSkins[(int)tier].Add(skinData.id);
 		// The counter is raised on every call, with no check for a duplicate id.
 		GameController.Instance.Data.unlockedSkin++;
 		GameController.Instance.dataManager.SavePlayerData();
