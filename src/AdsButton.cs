@@ -38,11 +38,11 @@ public class AdsButton : MonoBehaviour
         set { text.text = "+" + value; }
     }
 
-    bool en = true;
+    bool isEnabled = true;
 
     public bool Enabled
     {
-        get { return en; }
+        get { return isEnabled; }
         set
         {
             if (value == true)
@@ -60,7 +60,7 @@ public class AdsButton : MonoBehaviour
                 background.color = "#39475c".ToColor();
             }
 
-            en = value;
+            isEnabled = value;
         }
     }
 }

@@ -38,11 +38,11 @@ public class BuyButton : MonoBehaviour
         set { text.text = value.ToString(); }
     }
 
-    bool en = true;
+    bool isEnabled = true;
 
     public bool Enabled
     {
-        get { return en; }
+        get { return isEnabled; }
         set
         {
             if (value == true)
@@ -60,7 +60,7 @@ public class BuyButton : MonoBehaviour
                 background.color = "#515253".ToColor();
             }
 
-            en = value;
+            isEnabled = value;
         }
     }
 }

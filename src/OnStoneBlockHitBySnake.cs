@@ -24,19 +24,19 @@ public class OnStoneBlockHitBySnake : MonoBehaviour {
 		float counter = 0;
 		
 		// A level 4 snake at speed 2 spreads 3 extra hits over 4/2*0.33 = 0.66s, one every 0.22s.
-		float upgradeInterval = snake.Level / snake.Speed * 0.33f;
-		// At level 1 this divides by zero; hitTime is 0, so the loop never runs.
-		float oneLevelUpgradeInterval = upgradeInterval / (snake.Level - 1);
+		float totalTime = snake.Level / snake.Speed * 0.33f;
+		// At level 1 this divides by zero; left is 0, so the loop never runs.
+		float intervalTime = totalTime / (snake.Level - 1);
 
-		int hitTime = snake.Level - 1;
-		while(hitTime > 0) {
+		int left = snake.Level - 1;
+		while(left > 0) {
 			counter += Time.time - lastTime;
 			lastTime = Time.time;
 			// The inner loop catches up on several hits in one frame when a frame runs longer than
 			// the interval.
-			while(counter > oneLevelUpgradeInterval) {
-				counter -= oneLevelUpgradeInterval;
-				hitTime--;
+			while(counter > intervalTime) {
+				counter -= intervalTime;
+				left--;
 				stoneBlock.Hit(contact, lastVelocity);
 			}
 			yield return new WaitForEndOfFrame();

@@ -18,8 +18,6 @@ public class OrthoCameraFitter : MonoBehaviour
 		// Above a 1.8 ratio the visible width stays at 10.8 units. Example: ratio 2.0 gives a size
 		// of 10.8.
 		if (ratio > 1.8f) {
-			float h = 1f - 1.77f / ratio;
-
 			cameraComponent.orthographicSize = 10.8f * ratio * 0.5f;
 		} else {
 			cameraComponent.orthographicSize = 9.6f;

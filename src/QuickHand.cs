@@ -10,9 +10,9 @@ public class QuickHand : MonoBehaviour
     public TextMeshProUGUI text;
     public Button button;
 
-    Tweener tween1;
-    Tweener tween2;
-    Tweener tween3;
+    Tweener textTween;
+    Tweener handTween;
+    Tweener imageTween;
 
     private void Start()
     {
@@ -22,32 +22,32 @@ public class QuickHand : MonoBehaviour
     public void StartAnimation()
     {
         // A yoyo with infinite loops keeps flashing the text until StopAnimation kills it.
-        tween1 = text.DOColor(Color.white, 0.1f).SetLoops(-1, LoopType.Yoyo);
+        textTween = text.DOColor(Color.white, 0.1f).SetLoops(-1, LoopType.Yoyo);
         hand.gameObject.SetActive(true);
         // Zero-duration tweens set the start pose, -110 for the hand and scale 1.1, before the
         // looping tweens.
         hand.GetComponent<RectTransform>().DOAnchorPosX(-110f, 0f);
-        tween2 = hand.GetComponent<RectTransform>().DOAnchorPosX(-90f, 0.3f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
+        handTween = hand.GetComponent<RectTransform>().DOAnchorPosX(-90f, 0.3f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
 
         image.transform.DOScale(1.1f, 0);
-        tween3 = image.transform.DOScale(1.3f, 0.3f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
+        imageTween = image.transform.DOScale(1.3f, 0.3f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
     }
 
     public void StopAnimation()
     {
-        if (tween1 != null)
+        if (textTween != null)
         {
-            tween1.Kill();
+            textTween.Kill();
         }
 
-        if (tween2 != null)
+        if (handTween != null)
         {
-            tween2.Kill();
+            handTween.Kill();
         }
 
-        if (tween3 != null)
+        if (imageTween != null)
         {
-            tween3.Kill();
+            imageTween.Kill();
         }
 
         hand.gameObject.SetActive(false);

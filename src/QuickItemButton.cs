@@ -11,16 +11,16 @@ public class Free : MonoBehaviour
     /// <summary>
     /// Starts enabled, but the colours are only applied once the setter runs.
     /// </summary>
-    private bool e = true;
+    private bool isEnabled = true;
     public bool Enabled
     {
         get
         {
-            return e;
+            return isEnabled;
         }
         set
         {
-            e = value;
+            isEnabled = value;
             // Colours mark whether the rewarded-video option can be used.
             if (value)
             {
