@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class DelayedCaller : MonoBehaviour 
 {
-	public const string ON_DEALYED_CALLER_KILLEVERY_CALLED = "OnDelayedCallerKilleveryCalled";
+	public const string ON_DELAYED_CALLER_KILLEVERY_CALLED = "OnDelayedCallerKilleveryCalled";
 
 	/// <summary>
 	/// All callers are components on one persistent object, so pending calls survive scene loads.
@@ -76,7 +76,7 @@ public class DelayedCaller : MonoBehaviour
 	public static void KillEvery()
 	{
 		// Listeners are told before any caller is removed.
-		Messenger.Broadcast(ON_DEALYED_CALLER_KILLEVERY_CALLED);
+		Messenger.Broadcast(ON_DELAYED_CALLER_KILLEVERY_CALLED);
 
 		if (callers != null ) {
 			List<DelayedCaller> list = new List<DelayedCaller>();

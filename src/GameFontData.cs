@@ -21,53 +21,53 @@ public class GameFontData : ScriptableObject
     /// <summary>
     /// Null for any language without a branch here or with an unassigned slot.
     /// </summary>
-    TMP_FontAsset GetFontAssetByLanguage(GameLanguage languge)
+    TMP_FontAsset GetFontAssetByLanguage(GameLanguage language)
     {
-        if (languge == GameLanguage.English) 
+        if (language == GameLanguage.English) 
 		{
             return English;
 		}
-		if (languge == GameLanguage.Korean) 
+		if (language == GameLanguage.Korean) 
 		{
             return Korean;
 		}
-		if (languge == GameLanguage.ChineseSimplified) 
+		if (language == GameLanguage.ChineseSimplified) 
 		{
             return ChineseSimplified;
 		}
-		if (languge == GameLanguage.ChineseTraditional) 
+		if (language == GameLanguage.ChineseTraditional) 
 		{
             return ChineseTraditional;
 		}
-		if (languge == GameLanguage.Japanese) 
+		if (language == GameLanguage.Japanese) 
 		{
             return Japanese;
 		}
-		if (languge == GameLanguage.French) 
+		if (language == GameLanguage.French) 
 		{
             return French;
 		}
-		if (languge == GameLanguage.German) 
+		if (language == GameLanguage.German) 
 		{
             return German;
 		}
-		if (languge == GameLanguage.Spanish) 
+		if (language == GameLanguage.Spanish) 
 		{
             return Spanish;
 		}
-		if (languge == GameLanguage.Portugues) 
+		if (language == GameLanguage.Portugues) 
 		{
             return Portugues;
 		}
-		if (languge == GameLanguage.Italian) 
+		if (language == GameLanguage.Italian) 
 		{
             return Italian;
 		}
-		if (languge == GameLanguage.Russian) 
+		if (language == GameLanguage.Russian) 
 		{
             return Russian;
 		}
-		if (languge == GameLanguage.Arabic) 
+		if (language == GameLanguage.Arabic) 
 		{
             return Arabic;
 		}

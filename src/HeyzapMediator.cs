@@ -38,7 +38,7 @@ public class HeyzapMediator : AdsMediator
 
             if (adState.Equals("failed"))
             {
-                TriggerIncetivizedFailedEvent();
+                TriggerIncentivizedFailedEvent();
             }
 
             if (adState.Equals("available"))
@@ -68,7 +68,7 @@ public class HeyzapMediator : AdsMediator
 
             if (adState.Equals("incentivized_result_incomplete"))
             {
-                TriggerIncetivizedFailedEvent();
+                TriggerIncentivizedFailedEvent();
             }
         };
 
@@ -147,7 +147,7 @@ public class HeyzapMediator : AdsMediator
         {
             adsWatchingTime = UnbiasedTime.Instance.Now();
             incentivizedAdsFailedTriggered = false;
-            DelayedCaller.DelayedCall(this, 1.0f, TriggerIncetivizedFailedEvent);
+            DelayedCaller.DelayedCall(this, 1.0f, TriggerIncentivizedFailedEvent);
 
             HZIncentivizedAd.Show();
         }
@@ -198,11 +198,11 @@ public class HeyzapMediator : AdsMediator
         else
         {
             Debug.Log("[Heyzap] Watched time is too short. something went wrong. triggering failed event.");
-            TriggerIncetivizedFailedEvent();
+            TriggerIncentivizedFailedEvent();
         }
     }
 
-    public void TriggerIncetivizedFailedEvent()
+    public void TriggerIncentivizedFailedEvent()
     {
         if (!incentivizedAdsFailedTriggered)
         {

@@ -51,7 +51,7 @@ public class RuleTests : GameTest
 		DelayedCaller.DelayedCall(b, 0.2f, () => kept++, false, true);
 		DelayedCaller.DelayedCall(0.2f, () => killed++);
 		int pending = Pending;
-		Messenger.AddListener(DelayedCaller.ON_DEALYED_CALLER_KILLEVERY_CALLED, () => pendingAtBroadcast = Pending);
+		Messenger.AddListener(DelayedCaller.ON_DELAYED_CALLER_KILLEVERY_CALLED, () => pendingAtBroadcast = Pending);
 		DelayedCaller.KillEvery();
 		Assert.Equal(pending, pendingAtBroadcast);
 		Assert.True(Pending < pending);
